@@ -1,0 +1,172 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text;
+using System.Threading;
+
+using SydeNo.Iterating;
+using SydeNo.Outlook;
+using Common.License;
+using SydeNo.Messages;
+
+namespace SydeNo
+{
+    static class Program
+    {
+        private static Mutex instanceMutex;
+
+        [DllImport("kernel32.dll", CharSet = CharSet.Auto)]
+        public static extern int GetLongPathName([MarshalAs(UnmanagedType.LPTStr)]
+                string path, [MarshalAs(UnmanagedType.LPTStr)] StringBuilder longPath,
+                int longPathLength);
+
+        [STAThread]
+        static int Main(string[] args)
+        {
+            try
+            {
+                string strFileName = System.Reflection.Assembly.GetExecutingAssembly().Location;
+                // Lowercased so the name check ignores case. Any other executable name skips
+                // everything and returns exit code 1.
+                strFileName = strFileName.ToLower();
+                if (strFileName.EndsWith("emailsafe.exe"))
+                {
+                    Common.RegistryHelper.FileType fileType = new Common.RegistryHelper.FileType();
+                    fileType.ProgramFullPath = strFileName;
+                    fileType.Register();
+                    // Runs before every mode, so help, PST browsing and backup all get the
+                    // license, the single-instance check and the settings.
+                    Program.Init();
+
+                    Application.EnableVisualStyles();
+                    Application.SetCompatibleTextRenderingDefault(false);
+                    // Help needs one argument, PST browsing two and backup three, so at most one
+                    // of these branches matches.
+                    if (IsHelp(args))
+                    {
+                        MessageBox.Show("Usage: EmailSafe.exe source target /Backup", "EmailSafe, SydeNo");
+                        return 0;
+                    }
+
+                    if (IsOpenPST(args))
+                    {
+                        StringBuilder shortPath = new StringBuilder(255);
+                        // Expands the path in args[0] into a buffer of 255 characters. The result,
+                        // not the raw argument, is used from here on.
+                        GetLongPathName(args[0], shortPath, shortPath.Capacity);
+                        MessageExplorer.DefaultFolder = shortPath.ToString();
+                        MessageExplorer messageExplorer = new MessageExplorer();
+                        messageExplorer.Display(shortPath.ToString());
+                        messageExplorer.Show();
+                        Application.Run(messageExplorer);
+                        return 0;
+                    }
+
+                    if (IsArchive(args))
+                    {
+                        StringBuilder shortPath = new StringBuilder(255);
+                        GetLongPathName(args[0], shortPath, shortPath.Capacity);
+                        Queue.Instance.EnQueueProfile(shortPath.ToString());
+                        Main main = new Main();
+                        main.Init();
+                        main.Start(args[1]);
+                        // Pumps window messages until the queue is empty, so the backup finishes
+                        // before the process returns 0.
+                        while (Queue.Instance.Count > 0)
+                        {
+                            System.Windows.Forms.Application.DoEvents();
+                        }
+                        return 0;
+                    }
+
+                    Application.Run(new Main());
+                    Log.Add("Exit");
+                }
+                else
+                    return 1;
+            }
+            catch (Exception e)
+            {
+                // Uncaught exceptions are logged, and the process still returns 0.
+                Log.Add("Top level exception", e);
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// EmailSafe.exe source /OpenPST
+        /// </summary>
+        static bool IsOpenPST(string[] args)
+        {
+            if (args.Length!=2)
+                return false;
+            // Case-sensitive match anywhere in the argument, e.g. "mail.pst /OpenPST".
+            if (args[1].IndexOf("/OpenPST")<0)
+                return false;
+            return true;
+        }
+        /// <summary>
+        /// EmailSafe.exe source target /Backup
+        /// </summary>
+        static bool IsArchive(string[] args)
+        {
+            if (args.Length != 3)
+                return false;
+            if (args[2].IndexOf("/Backup") < 0)
+                return false;
+            return true;
+        }
+        /// <summary>
+        /// EmailSafe.exe /?
+        /// </summary>
+        static bool IsHelp(string[] args)
+        {
+            if (args.Length != 1)
+                return false;
+            if (args[0].IndexOf("/?") < 0)
+                return false;
+            return true;
+        }
+
+        public static void Init()
+        {
+            Profile.ClearUp();
+            Program.LoadLicense();
+            // Must follow LoadLicense because the check reads LicenseType.
+            CheckMutiInstance();
+            Dashboard.LatestVersion.CurrentVersion = Assembly.GetExecutingAssembly().GetName().Version;
+            Setting.Load();
+            Cache.Clear();
+            Queue.Instance = new Queue();
+            CollectorManager.Instance = new CollectorManager();
+            Connection.Instance.ClearUp();
+            Log.Add("Start EmailSafe ...");
+        }
+
+        private static void LoadLicense()
+        {
+            Base.CurrentLicense = new Version44();
+            Base.CurrentLicense.Path = Settings.List.ApplicationPath + "\\";
+            Base.CurrentLicense.Load();
+        }
+
+        private static void CheckMutiInstance()
+        {
+            bool createdNew;
+            // Kept in a static field so the named mutex stays owned for the life of the process.
+            instanceMutex = new Mutex(true, "EmailSafe.exe", out createdNew);
+            if (createdNew)
+                return;
+
+            // An Enterprise license allows further instances. Any other license makes the second
+            // process exit with code 0.
+            if (Base.CurrentLicense.LicenseType == "Enterprise")
+                return;
+
+            MessageBox.Show("Another instance is already running. One instance only.", "SydeNo");
+            Environment.Exit(0);
+        }
+    }
+}

@@ -1,0 +1,19 @@
+/*
+ * Extracts text from a file through an IFilter reader, or from an RDO object through its ToString.
+ */
+using Common.Fulltext.IFilter;
+
+namespace SydeNo.Messages
+{
+    public class Fulltext
+    {
+        public static string Extract(string theOriginalFile)
+        {
+            return new FilterReader(theOriginalFile).ReadToEnd();
+        }
+        public static string Extract(RDO instance)
+        {
+            return instance.ToString();
+        }
+    }
+}
