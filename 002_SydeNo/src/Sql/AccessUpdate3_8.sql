@@ -1,0 +1,1 @@
+-- AccessUpdate3_8
