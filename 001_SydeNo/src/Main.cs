@@ -8,13 +8,14 @@ using System.Windows.Forms;
 
 using SydeNo.Iterating;
 using SydeNo.Database;
-using SydeNo.Reporting;
 using SydeNo.Messages;
 using SydeNo.Output;
-using SydeNo.Sources;
 using Common.License;
 using Dashboard;
 using Job = SydeNo.Iterating.Job;
+using PST = SydeNo.Output.PST;
+using Filter = SydeNo.Messages.Filter;
+using MessageRelation = SydeNo.Messages.MessageRelation;
 
 namespace SydeNo
 {
@@ -562,10 +563,10 @@ namespace SydeNo
             try
             {
                 j.ID = Int64.Parse(dataGridViewSource.Rows[rowindex].Cells[0].Value.ToString());
-                // This relies on the grid column order: 0 is ID, 1 is Name, 2 is Status, and 4 is
+                // This relies on the grid column order: 0 is ID, 1 is Status, 3 is Name, and 4 is
                 // the item ID.
-                j.Name = (String)dataGridViewSource.Rows[rowindex].Cells[1].Value;
-                j.Status = (String)dataGridViewSource.Rows[rowindex].Cells[2].Value;
+                j.Name = (String)dataGridViewSource.Rows[rowindex].Cells[3].Value;
+                j.Status = (String)dataGridViewSource.Rows[rowindex].Cells[1].Value;
                 j.TimeCreated = DateTime.Now;
             }
             catch (Exception ex) { Log.Add(ex); }
@@ -645,9 +646,9 @@ namespace SydeNo
         {
             try
             {
-                // Only the Name column (1) is saved. Edits in other columns are cancelled here and
+                // Only the Name column (3) is saved. Edits in other columns are cancelled here and
                 // again in CellValidating.
-                if (e.ColumnIndex == 1)
+                if (e.ColumnIndex == 3)
                 {
                     Job j = LoadFrom(e.RowIndex);
                     // The new name comes from CurrentCell, so this assumes the changed cell is the
@@ -665,7 +666,7 @@ namespace SydeNo
         }
         private void dataGridViewSource_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
         {
-            if (e.ColumnIndex != 1) dataGridViewSource.CancelEdit();
+            if (e.ColumnIndex != 3) dataGridViewSource.CancelEdit();
         }
         private void browseToolStripMenuItem_Click(object sender, EventArgs e)
         {

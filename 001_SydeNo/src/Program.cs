@@ -10,6 +10,7 @@ using SydeNo.Iterating;
 using SydeNo.Outlook;
 using Common.License;
 using SydeNo.Messages;
+using Profile = SydeNo.Outlook.Profile;
 
 namespace SydeNo
 {
@@ -71,12 +72,17 @@ namespace SydeNo
                         Queue.Instance.EnQueueProfile(shortPath.ToString());
                         Main main = new Main();
                         main.Init();
+                        // Main's stop handler closes the PST; this one is attached after it.
+                        bool stopped = false;
+                        CollectorManager.Instance.AfterStopped += delegate { stopped = true; };
                         main.Start(args[1]);
-                        // Pumps window messages until the queue is empty, so the backup finishes
-                        // before the process returns 0.
-                        while (Queue.Instance.Count > 0)
+                        // Pumps window messages until the run has stopped and the PST is closed, so
+                        // the backup finishes before the process returns 0. A run that did not
+                        // start leaves the manager Ready.
+                        while (!stopped && CollectorManager.Instance.Status != CollectorManager.ManagerStatus.Ready)
                         {
                             System.Windows.Forms.Application.DoEvents();
+                            Thread.Sleep(20);
                         }
                         return 0;
                     }
@@ -155,6 +161,8 @@ namespace SydeNo
         private static void CheckMutiInstance()
         {
             bool createdNew;
+            // Init runs again after a reset or a new licence; this process already owns the mutex.
+            if (instanceMutex != null) return;
             // Kept in a static field so the named mutex stays owned for the life of the process.
             instanceMutex = new Mutex(true, "EmailSafe.exe", out createdNew);
             if (createdNew)

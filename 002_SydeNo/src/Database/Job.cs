@@ -13,7 +13,6 @@ using System.Data.SqlClient;
 
 using SydeNo.Database.Access;
 using SydeNo.Database.SQLServer;
-using SydeNo.Database.DataAccess;
 
 using SydeNo.Iterating;
 

@@ -12,7 +12,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 
-using Common.Database;
 
 namespace SydeNo.Database
 {

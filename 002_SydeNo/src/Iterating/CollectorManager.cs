@@ -23,7 +23,8 @@ namespace SydeNo.Iterating
         public enum JobType
         {
             EmailSearcher,
-            MessageCopier
+            MessageCopier,
+            SourceToOutput = MessageCopier
         }
 
         public enum ManagerStatus

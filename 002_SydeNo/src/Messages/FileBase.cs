@@ -58,7 +58,7 @@ namespace SydeNo.Messages
         {
             get
             {
-                return  Fulltext.Extract(OriginalFileName);
+                return  Fulltext.Extract(SourcePath);
             }
         
         }

@@ -110,8 +110,7 @@ namespace SydeNo.Outlook
 
                 Profile.CreateProfile(theProfileName);
              
-                Type Type = Type.GetTypeFromProgID("RMAPI.WSRDOSession");
-                CurrentSession = (RDOSession)Activator.CreateInstance(Type);
+                CurrentSession = new RDOSession();
 
                 this.CurrentSession.Logon(theProfileName, "", false, true, 0, true);
                 this.CurrentProfileName = theProfileName;

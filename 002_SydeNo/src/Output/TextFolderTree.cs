@@ -56,6 +56,8 @@ namespace SydeNo.Output
 
                 string root = System.IO.Path.GetPathRoot(oneMessage.SourcePath);
                 if (root != "") folder = folder.Replace(root, "");
+                // A root such as "/" was already turned into a backslash above.
+                folder = folder.TrimStart('\\');
                 folder = System.IO.Path.Combine(this.Path, folder);
                 if (!IsUnderPath(folder))
                     throw new System.IO.IOException("Target folder is outside the output folder: " + folder);
@@ -77,10 +79,10 @@ namespace SydeNo.Output
 
         private bool IsUnderPath(string target)
         {
-            // Both paths are made absolute and end in exactly one backslash, so "c:\out" does not
+            // Both paths are made absolute and end in exactly one separator, so "c:\out" does not
             // match "c:\output\x". Case is ignored, and an empty Path means the current directory.
-            string basePath = System.IO.Path.GetFullPath(string.IsNullOrEmpty(this.Path) ? "." : this.Path).TrimEnd('\\', '/') + "\\";
-            string fullPath = System.IO.Path.GetFullPath(target).TrimEnd('\\', '/') + "\\";
+            string basePath = System.IO.Path.GetFullPath(string.IsNullOrEmpty(this.Path) ? "." : this.Path).TrimEnd('\\', '/') + System.IO.Path.DirectorySeparatorChar;
+            string fullPath = System.IO.Path.GetFullPath(target).TrimEnd('\\', '/') + System.IO.Path.DirectorySeparatorChar;
             return fullPath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase);
         }
     }

@@ -1,1 +1,4 @@
--- MCSQLServerDrop
+USE [master]
+GO
+DROP DATABASE [MCODevelopment]
+GO

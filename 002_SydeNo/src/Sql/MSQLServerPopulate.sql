@@ -1,1 +1,4 @@
--- MSQLServerPopulate
+USE [MCODevelopment]
+GO
+INSERT INTO [RELATIONCATEGORY] ([NAME]) VALUES ('All messages')
+GO

@@ -23,7 +23,7 @@ namespace SydeNo.Database.CSV
                 // With an invalid license a 10-row table produces the header plus 3 rows; with a
                 // valid one every row is written.
                 int max_row = table.Rows.Count;
-                if (!License.Base.CurrentLicense.IsValid())
+                if (!Common.License.Base.CurrentLicense.IsValid())
                 {
                     max_row = 3;
                 }

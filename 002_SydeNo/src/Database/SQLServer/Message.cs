@@ -96,8 +96,8 @@ SELECT @@IDENTITY
                 theCommand.Parameters.Add("@TIMESENT", SqlDbType.DateTime).Value = item.TimeSent;
                 theCommand.Parameters.Add("@TIMERECEIVED", SqlDbType.DateTime).Value = item.TimeReceived;
 
-                theCommand.Parameters.Add("@UNREAD", SqlDbType.Bit).Value = (item.UnRead == true) ? 0 : 1;
-                theCommand.Parameters.Add("@SENT", SqlDbType.Bit).Value = (item.Sent == true) ? 0 : 1;
+                theCommand.Parameters.Add("@UNREAD", SqlDbType.Bit).Value = (item.UnRead == true) ? 1 : 0;
+                theCommand.Parameters.Add("@SENT", SqlDbType.Bit).Value = (item.Sent == true) ? 1 : 0;
                 theCommand.Parameters.Add("@SENSITIVITY", SqlDbType.Int).Value = item.Sensitivity;
                 theCommand.Parameters.Add("@IMPORTANCE", SqlDbType.Int).Value = item.Importance;
                 theCommand.Parameters.Add("@SIZE", SqlDbType.Int).Value = item.Size;

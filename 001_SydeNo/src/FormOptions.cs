@@ -1,0 +1,41 @@
+using System;
+using System.Windows.Forms;
+
+namespace SydeNo
+{
+    /// <summary>
+    /// The settings with no screen of their own. OK saves them; the next start uses them.
+    /// </summary>
+    public partial class FormOptions : Form
+    {
+        public FormOptions()
+        {
+            InitializeComponent();
+        }
+
+        private void FormOptions_Load(object sender, EventArgs e)
+        {
+            textBoxOutput.Text = Setting.PathOutput;
+            checkBoxUniqueOnly.Checked = Setting.UniqueOnly;
+        }
+
+        private void buttonBrowse_Click(object sender, EventArgs e)
+        {
+            folderBrowserDialog.SelectedPath = textBoxOutput.Text;
+            if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
+                textBoxOutput.Text = folderBrowserDialog.SelectedPath;
+        }
+
+        private void buttonOK_Click(object sender, EventArgs e)
+        {
+            Setting.PathOutput = textBoxOutput.Text;
+            Setting.UniqueOnly = checkBoxUniqueOnly.Checked;
+            this.Close();
+        }
+
+        private void buttonCancel_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+/*
+ * The licence format the program loads (see Base for the format).
+ */
+namespace Common.License
+{
+    public class Version44 : Base
+    {
+    }
+}
