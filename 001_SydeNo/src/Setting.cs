@@ -81,7 +81,7 @@ namespace SydeNo
                 SydeNo.Database.ConnectionString.Access access = new SydeNo.Database.ConnectionString.Access();
                 access.DatabaseName = Path.Combine(PathDefault, "EmailSafe.prj");
                 string value = Get("DatabaseConnectionString", access.ToString());
-                if (false)
+                if (DatabaseConnectionStringIsEncrypted)
                     value = Common.Security.StringProtector.Decrypt(value, Token);
                 return value;
             }

@@ -359,7 +359,7 @@ namespace SydeNo.Messages
                     {
                         string logicalPath = LogicalPath.Replace("/", "\\");
                         string theParentPath = System.IO.Path.GetDirectoryName(logicalPath);
-                        _NickName = logicalPath.Replace(theParentPath + "\\", "");
+                        _NickName = logicalPath.Replace(theParentPath.Replace("/", "\\") + "\\", "");
                     }
                     catch (System.Exception e)
                     {
