@@ -181,9 +181,10 @@ namespace SydeNo.Tests
                     worker.Join();
                     Application.DoEvents();
                     Assert.Null(error);
-                    Label label = Get<Label>(strip, "labelMessage");
-                    Assert.Equal("Copy failed", label.Text);
-                    Assert.Equal(Color.Red, label.ForeColor);
+                    RichTextBox box = Get<RichTextBox>(strip, "textMessages");
+                    Assert.Contains("Copy failed", box.Text);
+                    box.Select(box.Text.IndexOf("Copy failed"), 4);
+                    Assert.Equal(Color.Red, box.SelectionColor);
                 }
             }
             finally { Control.CheckForIllegalCrossThreadCalls = false; }

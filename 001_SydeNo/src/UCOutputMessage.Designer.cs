@@ -15,28 +15,30 @@ namespace SydeNo
 
         private void InitializeComponent()
         {
-            this.labelMessage = new System.Windows.Forms.Label();
+            this.textMessages = new System.Windows.Forms.RichTextBox();
             this.SuspendLayout();
             // 
-            // labelMessage
+            // textMessages
             // 
-            this.labelMessage.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.labelMessage.Location = new System.Drawing.Point(0, 0);
-            this.labelMessage.Name = "labelMessage";
-            this.labelMessage.Padding = new System.Windows.Forms.Padding(6);
-            this.labelMessage.Size = new System.Drawing.Size(941, 63);
-            this.labelMessage.TabIndex = 0;
+            this.textMessages.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.textMessages.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.textMessages.Location = new System.Drawing.Point(0, 0);
+            this.textMessages.Name = "textMessages";
+            this.textMessages.ReadOnly = true;
+            this.textMessages.Size = new System.Drawing.Size(941, 63);
+            this.textMessages.TabIndex = 0;
+            this.textMessages.Text = "";
             // 
             // UCOutputMessage
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.Controls.Add(this.labelMessage);
+            this.Controls.Add(this.textMessages);
             this.Name = "UCOutputMessage";
             this.Size = new System.Drawing.Size(941, 63);
             this.ResumeLayout(false);
         }
 
-        private System.Windows.Forms.Label labelMessage;
+        private System.Windows.Forms.RichTextBox textMessages;
     }
 }

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace SydeNo
 {
     /// <summary>
-    /// The message strip at the bottom of the main window: the latest message, green when good
+    /// The message strip at the bottom of the main window: newest message on top, green when good
     /// and red when bad.
     /// </summary>
     public partial class UCOutputMessage : UserControl
@@ -27,8 +27,9 @@ namespace SydeNo
                 this.BeginInvoke(new DisplayHandler(Display), new object[] { theMessage, IsGood });
                 return;
             }
-            labelMessage.ForeColor = IsGood ? Color.DarkGreen : Color.Red;
-            labelMessage.Text = theMessage;
+            textMessages.Select(0, 0);
+            textMessages.SelectionColor = IsGood ? Color.DarkGreen : Color.Red;
+            textMessages.SelectedText = DateTime.Now.ToString("T") + "  " + theMessage + "\n";
         }
     }
 }

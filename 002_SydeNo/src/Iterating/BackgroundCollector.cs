@@ -161,6 +161,7 @@ namespace SydeNo.Iterating
 						+ theMessage.LogicalPath + " " + theMessage.ErrorMessage);
 					return ;
 				}
+				SydeNo.Database.EmailAddress.Instance.Save(theMessage);
 					
 				// some messages are not containers, but may have
 				//		children: e.g. EMAIL

@@ -71,6 +71,7 @@ namespace SydeNo.Messages.Web
             if (request is HttpWebRequest)
             {
                 HttpWebRequest req = request as HttpWebRequest ;
+                req.CookieContainer = cookieContainer;
                 request.Timeout = timeout;
             }                      
             return request;

@@ -27,8 +27,6 @@ namespace SydeNo.Messages.Web
             try
             {
                 WebClient client = new WebClient();
-                client.Proxy = new WebProxy(proxy);
-
                 if (proxy != "")
                 {
                     ProxyString wp = new ProxyString(proxy);
