@@ -21,6 +21,7 @@ namespace SydeNo.Tests
         {
             Environment.SetEnvironmentVariable("SYDENO_MAPI_PROFILES", Path.Combine(dir, "profiles"));
             Settings.List.ApplicationPath = dir;
+            Dashboard.CheckItemSet.SelfCheckingAlreadyRun = false;
             SydeNo.Database.Access.Connection.CurrentInstance = null;
             typeof(Main).Assembly.GetType("SydeNo.Program").GetMethod("Init").Invoke(null, null);
         }

@@ -1,0 +1,214 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using MsgKit;
+using SydeNo.Iterating;
+using SydeNo.Messages;
+using Xunit;
+
+namespace SydeNo.Tests
+{
+    // Backup runs as the program joins them: a source is queued, the MessageCopier worker walks
+    // it, and Main.Process writes the text tree, the run's PST, user.log and the relations.
+    public class BackupTests : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), "BackupTests" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            try { Directory.Delete(dir, true); } catch { }
+        }
+
+        void Start()
+        {
+            Environment.SetEnvironmentVariable("SYDENO_MAPI_PROFILES", Path.Combine(dir, "profiles"));
+            Settings.List.ApplicationPath = Path.Combine(dir, "settings");
+            SydeNo.Database.Access.Connection.CurrentInstance = null;
+            typeof(Main).Assembly.GetType("SydeNo.Program").GetMethod("Init").Invoke(null, null);
+        }
+
+        string Output { get { return Path.Combine(dir, "settings", "Output"); } }
+
+        static object Call(Main main, string name, params object[] args)
+        {
+            return typeof(Main).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, args);
+        }
+
+        string MakeMsg(string folder, string file, string subject)
+        {
+            Directory.CreateDirectory(folder);
+            string path = Path.Combine(folder, file);
+            using (Email email = new Email(new Sender("bob@example.com", "Bob"), subject))
+            {
+                email.Recipients.AddTo("ann@example.com", "Ann");
+                email.BodyText = "Body of " + subject;
+                email.Save(path);
+            }
+            return path;
+        }
+
+        // Runs Main as the program does and waits for the manager's stop, Main's handler first.
+        string Run(Action<Main> add)
+        {
+            using (Main main = new Main())
+            {
+                main.Init();
+                bool stopped = false;
+                CollectorManager.Instance.AfterStopped += delegate { stopped = true; };
+                add(main);
+                DateTime end = DateTime.Now.AddSeconds(90);
+                while (!stopped && DateTime.Now < end)
+                {
+                    Application.DoEvents();
+                    System.Threading.Thread.Sleep(50);
+                }
+                Assert.True(stopped, "the run did not stop");
+            }
+            return File.ReadAllText(Path.Combine(Output, "User.log"));
+        }
+
+        static int CountMails(string pst)
+        {
+            int count = 0;
+            foreach (MessageBase store in MessageBase.Create(pst))
+                count += CountMails(store);
+            return count;
+        }
+
+        static int CountMails(MessageBase message)
+        {
+            if (message is EMAIL) return 1;
+            int count = 0;
+            foreach (MessageBase child in message) count += CountMails(child);
+            return count;
+        }
+
+        // P5, P6, L2: Add Folder backs up text files and mails: the text tree mirrors the source,
+        // every mail is copied into "Backup <time>.pst", user.log reports the count.
+        [Fact]
+        public void AddFolderBacksUpTextTreePstAndUserLog()
+        {
+            Start();
+            string src = Path.Combine(dir, "src");
+            MakeMsg(Path.Combine(src, "mails"), "first.msg", "First");
+            MakeMsg(Path.Combine(src, "mails"), "second.msg", "Second");
+            File.WriteAllText(Path.Combine(src, "note.txt"), "plain note");
+
+            string log = Run(main => Call(main, "AddSource", src));
+
+            Assert.Contains("2 messages exported", log);
+            string mirrored = Path.Combine(Output, src.TrimStart('/'), "note.txt", "notetxt.txt");
+            Assert.Equal("plain note", File.ReadAllText(mirrored));
+            string pst = Directory.GetFiles(Output, "Backup *.pst").Single();
+            Assert.Equal(2, CountMails(pst));
+        }
+
+        // Unique only: a mail met twice in a run is logged as a duplicate and copied once.
+        [Fact]
+        public void UniqueOnlySkipsMailAlreadyInThisRun()
+        {
+            Start();
+            string src = Path.Combine(dir, "src");
+            MakeMsg(src, "a.msg", "Same");
+            File.Copy(Path.Combine(src, "a.msg"), Path.Combine(src, "b.msg"));
+            Setting.UniqueOnly = true;
+
+            string log = Run(main => Call(main, "AddSource", src));
+
+            Assert.Contains("Found dulicapte message", log);
+            Assert.Contains("1 messages exported", log);
+        }
+
+        // P9: pasted text that is no path is saved as a file in the pasted folder and backed up.
+        [Fact]
+        public void PastedTextIsSavedAndBackedUp()
+        {
+            Start();
+            Clipboard.SetText("words to keep");
+
+            Run(main => Call(main, "AddSourceFromClipboard"));
+
+            string saved = Directory.GetFiles(TextFile.SettingPastedTextFileLocation, "*.txt").Single();
+            Assert.Equal("words to keep", File.ReadAllText(saved));
+            Assert.Single(Directory.GetFiles(Output, "*.txt", SearchOption.AllDirectories), f => File.ReadAllText(f) == "words to keep");
+        }
+
+        // P10: without a licence the 101st mail of a run stops it with the trial message.
+        [Fact]
+        public void TrialCapStopsTheRunAtTheHundredAndFirstMail()
+        {
+            Start();
+            MessageBase mail = MessageBase.Create(MakeMsg(dir, "cap.msg", "Cap"));
+            using (Main main = new Main())
+            {
+                main.Init();
+                FieldInfo pst = typeof(Main).GetField("PSToutputer", BindingFlags.NonPublic | BindingFlags.Instance);
+                ((Output.PST)pst.GetValue(main)).MessageCount = 100;
+
+                Call(main, "Process", mail);
+
+                Assert.Equal(100, ((Output.PST)pst.GetValue(main)).MessageCount);
+                Assert.Equal(CollectorManager.ManagerStatus.Stopping, CollectorManager.Instance.Status);
+            }
+            Assert.Contains("Trial version only 100 messages", File.ReadAllText(Path.Combine(Output, "User.log")));
+        }
+
+        // P4: EmailSafe.exe source target /Backup returns only after the PST holds every mail.
+        [Fact]
+        public void CommandLineBackupReturnsWithEveryMailInThePst()
+        {
+            string src = Path.Combine(dir, "src");
+            for (int i = 0; i < 3; i++) MakeMsg(src, i + ".msg", "Mail " + i);
+            ProcessStartInfo info = new ProcessStartInfo("mono", "EmailSafe.exe \"" + src + "\" cli.pst /Backup");
+            info.UseShellExecute = false;
+            // The program as built, beside its kernel32 stand-in.
+            info.WorkingDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../001_SydeNo/bin/Debug/net48");
+            info.EnvironmentVariables["HOME"] = Path.Combine(dir, "home");
+            info.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(dir, "home", ".config");
+            info.EnvironmentVariables["SYDENO_MAPI_PROFILES"] = Path.Combine(dir, "profiles");
+            using (Process process = Process.Start(info))
+            {
+                Assert.True(process.WaitForExit(120000));
+                Assert.Equal(0, process.ExitCode);
+            }
+            Assert.Equal(3, CountMails(Path.Combine(dir, "home", ".config", "EmailSafe", "Output", "cli.pst")));
+        }
+
+        // MessageCopier walks only along the source's path, and never into its own output store.
+        [Fact]
+        public void CopierStaysOnTheSourcePath()
+        {
+            MethodInfo isInRightPath = typeof(MessageCopier).GetMethod("IsInRightPath", BindingFlags.NonPublic | BindingFlags.Instance);
+            Func<string, bool> check = path => (bool)isInRightPath.Invoke(new MessageCopier(), new object[] { path, @"C:\A\B" });
+            Assert.True(check(@"c:\a"));
+            Assert.True(check(@"c:\a\b\c"));
+            Assert.False(check(@"c:\x"));
+            Assert.False(check(@"c:\a\b\MC added PST"));
+            Assert.False(check(@"c:\a\b\Sync Issues"));
+        }
+
+        // The text tree refuses a file that would land outside the output folder.
+        [Fact]
+        public void TextTreeRefusesTargetOutsideTheOutputFolder()
+        {
+            Directory.CreateDirectory(Path.Combine(dir, "a", "b"));
+            File.WriteAllText(Path.Combine(dir, "x.txt"), "outside");
+            string cwd = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Path.Combine(dir, "a", "b");
+            try
+            {
+                Output.TextFolderTree tree = new Output.TextFolderTree();
+                tree.Path = Path.Combine(dir, "a", "b", "out");
+                MessageBase message = new TextFile(@"../../x.txt", @"../../x.txt");
+                tree.Export(message);
+                Assert.Equal("Error", message.Status);
+                Assert.Contains("outside the output folder", message.ErrorMessage);
+                Assert.Equal(1, tree.MessageErrorNumber);
+            }
+            finally { Environment.CurrentDirectory = cwd; }
+        }
+    }
+}
