@@ -66,22 +66,27 @@ namespace SydeNo.Tests
             return table.Rows.Cast<DataRow>().Select(r => r[0].ToString()).ToList();
         }
 
-        // An HTTP server on 127.0.0.1 (port chosen by the OS); it closes itself after 30 seconds.
+        // One request as the test server read it; SetCookie is sent back with the answer.
+        class Request
+        {
+            public string Method, Path, Body, UserAgent, Cookie = "", SetCookie;
+            public int Port;
+        }
+
+        // An HTTP server on 127.0.0.1 (port chosen by the OS), one connection at a time, on a
+        // plain TcpListener; it closes itself after 30 seconds.
         class Web : IDisposable
         {
-            HttpListener listener = new HttpListener();
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             Timer stop;
             public string Url;
             public List<string> Requests = new List<string>();
 
-            public Web(Func<HttpListenerRequest, HttpListenerResponse, string> answer)
+            public Web(Func<Request, string> answer)
             {
-                TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-                free.Start();
-                Url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
-                free.Stop();
-                listener.Prefixes.Add(Url);
                 listener.Start();
+                int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                Url = "http://127.0.0.1:" + port + "/";
                 stop = new Timer(delegate { Dispose(); }, null, 30000, Timeout.Infinite);
                 new Thread(delegate ()
                 {
@@ -89,21 +94,49 @@ namespace SydeNo.Tests
                     {
                         while (true)
                         {
-                            HttpListenerContext c = listener.GetContext();
-                            string body = new StreamReader(c.Request.InputStream).ReadToEnd();
-                            lock (Requests) Requests.Add(c.Request.HttpMethod + " " + c.Request.Url.AbsolutePath + " " + body + " " + c.Request.UserAgent);
-                            byte[] bytes = Encoding.UTF8.GetBytes(answer(c.Request, c.Response));
-                            c.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                            c.Response.Close();
+                            using (TcpClient client = listener.AcceptTcpClient())
+                            {
+                                NetworkStream stream = client.GetStream();
+                                Request r = new Request { Port = port };
+                                string[] first = ReadLine(stream).Split(' ');
+                                r.Method = first[0];
+                                r.Path = new Uri(new Uri(Url), first[1]).AbsolutePath;
+                                int length = 0;
+                                for (string line = ReadLine(stream); line != ""; line = ReadLine(stream))
+                                {
+                                    string name = line.Substring(0, line.IndexOf(':')).ToLower(), value = line.Substring(line.IndexOf(':') + 1).Trim();
+                                    if (name == "content-length") length = int.Parse(value);
+                                    if (name == "user-agent") r.UserAgent = value;
+                                    if (name == "cookie") r.Cookie = value;
+                                }
+                                byte[] body = new byte[length];
+                                for (int read = 0; read < length; ) read += stream.Read(body, read, length - read);
+                                r.Body = Encoding.UTF8.GetString(body);
+                                lock (Requests) Requests.Add(r.Method + " " + r.Path + " " + r.Body + " " + r.UserAgent);
+                                byte[] bytes = Encoding.UTF8.GetBytes(answer(r));
+                                string head = "HTTP/1.1 200 OK\r\nContent-Type: text/html\r\nConnection: close\r\nContent-Length: " + bytes.Length + "\r\n"
+                                    + (r.SetCookie == null ? "" : "Set-Cookie: " + r.SetCookie + "\r\n") + "\r\n";
+                                byte[] headBytes = Encoding.ASCII.GetBytes(head);
+                                stream.Write(headBytes, 0, headBytes.Length);
+                                stream.Write(bytes, 0, bytes.Length);
+                            }
                         }
                     }
                     catch { }
                 }) { IsBackground = true }.Start();
             }
 
+            static string ReadLine(NetworkStream stream)
+            {
+                StringBuilder line = new StringBuilder();
+                for (int b = stream.ReadByte(); b >= 0 && b != '\n'; b = stream.ReadByte())
+                    if (b != '\r') line.Append((char)b);
+                return line.ToString();
+            }
+
             public void Dispose()
             {
-                try { listener.Close(); } catch { }
+                try { listener.Stop(); } catch { }
             }
         }
 
@@ -322,16 +355,16 @@ namespace SydeNo.Tests
         public void WebPageLogsInAndQueuesLinks()
         {
             UseAccess();
-            using (Web web = new Web((request, response) =>
+            using (Web web = new Web(request =>
             {
-                if (request.Url.AbsolutePath == "/login")
+                if (request.Path == "/login")
                 {
-                    response.AppendHeader("Set-Cookie", "sid=1; path=/");
+                    request.SetCookie = "sid=1; path=/";
                     return "welcome";
                 }
-                if (request.Cookies["sid"] == null)
+                if (request.Cookie.IndexOf("sid=1") < 0)
                     return "please log in";
-                return "<a href=\"next.html\">next</a> <a href='http://127.0.0.1:" + request.Url.Port + "/other.htm'>";
+                return "<a href=\"next.html\">next</a> <a href='http://127.0.0.1:" + request.Port + "/other.htm'>";
             }))
             {
                 SydeNo.Database.Login.Save(new SydeNo.Messages.Web.Login { URL = web.Url + "login", PostString = "user=me&pwd=pw" });
@@ -356,7 +389,7 @@ namespace SydeNo.Tests
         public void SelfCheckReportsEachItem()
         {
             UseAccess();
-            using (Web web = new Web((request, response) => "v=99.0;a=http://127.0.0.1/new.zip;b= http://127.0.0.1/mirror.zip "))
+            using (Web web = new Web(request => "v=99.0;a=http://127.0.0.1/new.zip;b= http://127.0.0.1/mirror.zip "))
             {
                 LatestVersion.SettingLinkforLatestVersion = web.Url + "latest.txt";
                 CheckItemSet.SettingSelfCheckTime = DateTime.MinValue;
@@ -450,7 +483,7 @@ namespace SydeNo.Tests
         public void LatestVersionParsing()
         {
             string answer = "v=1.2.3;a=http://127.0.0.1/a.zip;b= http://127.0.0.1/b.zip \r\n";
-            using (Web web = new Web((request, response) => answer))
+            using (Web web = new Web(request => answer))
             {
                 LatestVersion.SettingLinkforLatestVersion = web.Url + "latest.txt";
                 LatestVersion check = new LatestVersion();

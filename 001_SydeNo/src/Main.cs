@@ -655,7 +655,9 @@ namespace SydeNo
                     // current one.
                     j.Name = dataGridViewSource.CurrentCell.Value.ToString();
                     j.Save();
-                    DisplayJobs();
+                    // Rebinding inside the commit of an edit restarts that commit (Mono recurses
+                    // until the stack overflows), so the grid is refreshed once the edit is over.
+                    BeginInvoke(new MethodInvoker(DisplayJobs));
                 }
                 else
                 {
