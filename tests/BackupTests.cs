@@ -177,6 +177,42 @@ namespace SydeNo.Tests
             Assert.Equal(3, CountMails(Path.Combine(dir, "home", ".config", "EmailSafe", "Output", "cli.pst")));
         }
 
+        // P16 on SQL Server: with an Enterprise licence (made here, in the test) the program's
+        // settings take the run to SQL Server on this machine, as they take it to Access.
+        [Fact]
+        public void SqlServerProjectBacksUpWithEnterpriseLicence()
+        {
+            string settings = Path.Combine(dir, "settings");
+            Settings.List.ApplicationPath = settings;
+            Environment.SetEnvironmentVariable("SYDENO_SQLSERVER_DATA", Path.Combine(dir, "sql"));
+            Directory.CreateDirectory(Path.Combine(dir, "sql"));
+            Setting.CurrentDatabaseType = SydeNo.Database.DatabaseType.SQLServer;
+            Setting.DatabaseConnectionString = "Server=localhost;Database=MCODevelopment;User=sa;Password=pw";
+            Common.License.Base licence = new Common.License.Base();
+            licence.Path = settings + "\\";
+            string text = "Enterprise,Test,2099-12-31";
+            licence.Load(text + "," + licence.Generate(text));
+            licence.Save();
+            SydeNo.Database.SQLServer.Connection.CurrentInstance = null;
+            try
+            {
+                Start();
+                MakeMsg(Path.Combine(dir, "src"), "one.msg", "One");
+
+                string log = Run(main => Call(main, "AddSource", Path.Combine(dir, "src")));
+
+                Assert.Contains("1 messages exported", log);
+                Assert.Equal(SydeNo.Database.DatabaseType.SQLServer, SydeNo.Database.ConnectionBase.SettingCurrentDatabaseType);
+                Assert.True(File.Exists(Path.Combine(dir, "sql", "mcodevelopment.sqlite")));
+            }
+            finally
+            {
+                Common.License.Base.CurrentLicense = new Common.License.Base();
+                SydeNo.Database.ConnectionBase.SettingCurrentDatabaseType = SydeNo.Database.DatabaseType.Access;
+                SydeNo.Database.SQLServer.Connection.CurrentInstance = null;
+            }
+        }
+
         // MessageCopier walks only along the source's path, and never into its own output store.
         [Fact]
         public void CopierStaysOnTheSourcePath()
