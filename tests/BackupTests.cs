@@ -24,18 +24,10 @@ namespace SydeNo.Tests
 
         void Start()
         {
-            Environment.SetEnvironmentVariable("SYDENO_MAPI_PROFILES", Path.Combine(dir, "profiles"));
-            Settings.List.ApplicationPath = Path.Combine(dir, "settings");
-            SydeNo.Database.Access.Connection.CurrentInstance = null;
-            typeof(Main).Assembly.GetType("SydeNo.Program").GetMethod("Init").Invoke(null, null);
+            Fresh.Start(dir, Path.Combine(dir, "settings"));
         }
 
         string Output { get { return Path.Combine(dir, "settings", "Output"); } }
-
-        static object Call(Main main, string name, params object[] args)
-        {
-            return typeof(Main).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, args);
-        }
 
         string MakeMsg(string folder, string file, string subject)
         {
@@ -50,40 +42,15 @@ namespace SydeNo.Tests
             return path;
         }
 
-        // Runs Main as the program does and waits for the manager's stop, Main's handler first.
+        // Runs Main as the program does until the run it starts has stopped; gives user.log.
         string Run(Action<Main> add)
         {
             using (Main main = new Main())
             {
                 main.Init();
-                bool stopped = false;
-                CollectorManager.Instance.AfterStopped += delegate { stopped = true; };
-                add(main);
-                DateTime end = DateTime.Now.AddSeconds(90);
-                while (!stopped && DateTime.Now < end)
-                {
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(50);
-                }
-                Assert.True(stopped, "the run did not stop");
+                Fresh.WaitForStop(() => add(main));
             }
             return File.ReadAllText(Path.Combine(Output, "User.log"));
-        }
-
-        static int CountMails(string pst)
-        {
-            int count = 0;
-            foreach (MessageBase store in MessageBase.Create(pst))
-                count += CountMails(store);
-            return count;
-        }
-
-        static int CountMails(MessageBase message)
-        {
-            if (message is EMAIL) return 1;
-            int count = 0;
-            foreach (MessageBase child in message) count += CountMails(child);
-            return count;
         }
 
         // P5, P6, L2: Add Folder backs up text files and mails: the text tree mirrors the source,
@@ -97,13 +64,13 @@ namespace SydeNo.Tests
             MakeMsg(Path.Combine(src, "mails"), "second.msg", "Second");
             File.WriteAllText(Path.Combine(src, "note.txt"), "plain note");
 
-            string log = Run(main => Call(main, "AddSource", src));
+            string log = Run(main => Fresh.Call(main, "AddSource", src));
 
             Assert.Contains("2 messages exported", log);
             string mirrored = Path.Combine(Output, src.TrimStart('/'), "note.txt", "notetxt.txt");
             Assert.Equal("plain note", File.ReadAllText(mirrored));
             string pst = Directory.GetFiles(Output, "Backup *.pst").Single();
-            Assert.Equal(2, CountMails(pst));
+            Assert.Equal(2, Fresh.MailsIn(pst).Count);
         }
 
         // Unique only: a mail met twice in a run is logged as a duplicate and copied once.
@@ -116,7 +83,7 @@ namespace SydeNo.Tests
             File.Copy(Path.Combine(src, "a.msg"), Path.Combine(src, "b.msg"));
             Setting.UniqueOnly = true;
 
-            string log = Run(main => Call(main, "AddSource", src));
+            string log = Run(main => Fresh.Call(main, "AddSource", src));
 
             Assert.Contains("Found dulicapte message", log);
             Assert.Contains("1 messages exported", log);
@@ -129,7 +96,7 @@ namespace SydeNo.Tests
             Start();
             Clipboard.SetText("words to keep");
 
-            Run(main => Call(main, "AddSourceFromClipboard"));
+            Run(main => Fresh.Call(main, "AddSourceFromClipboard"));
 
             string saved = Directory.GetFiles(TextFile.SettingPastedTextFileLocation, "*.txt").Single();
             Assert.Equal("words to keep", File.ReadAllText(saved));
@@ -148,7 +115,7 @@ namespace SydeNo.Tests
                 FieldInfo pst = typeof(Main).GetField("PSToutputer", BindingFlags.NonPublic | BindingFlags.Instance);
                 ((Output.PST)pst.GetValue(main)).MessageCount = 100;
 
-                Call(main, "Process", mail);
+                Fresh.Call(main, "Process", mail);
 
                 Assert.Equal(100, ((Output.PST)pst.GetValue(main)).MessageCount);
                 Assert.Equal(CollectorManager.ManagerStatus.Stopping, CollectorManager.Instance.Status);
@@ -174,7 +141,7 @@ namespace SydeNo.Tests
                 Assert.True(process.WaitForExit(120000));
                 Assert.Equal(0, process.ExitCode);
             }
-            Assert.Equal(3, CountMails(Path.Combine(dir, "home", ".config", "EmailSafe", "Output", "cli.pst")));
+            Assert.Equal(3, Fresh.MailsIn(Path.Combine(dir, "home", ".config", "EmailSafe", "Output", "cli.pst")).Count);
         }
 
         // P16 on SQL Server: with an Enterprise licence (made here, in the test) the program's
@@ -199,7 +166,7 @@ namespace SydeNo.Tests
                 Start();
                 MakeMsg(Path.Combine(dir, "src"), "one.msg", "One");
 
-                string log = Run(main => Call(main, "AddSource", Path.Combine(dir, "src")));
+                string log = Run(main => Fresh.Call(main, "AddSource", Path.Combine(dir, "src")));
 
                 Assert.Contains("1 messages exported", log);
                 Assert.Equal(SydeNo.Database.DatabaseType.SQLServer, SydeNo.Database.ConnectionBase.SettingCurrentDatabaseType);

@@ -9,6 +9,7 @@ using Redemption;
 using SydeNo.Iterating;
 using SydeNo.Messages;
 using Xunit;
+using static SydeNo.Tests.Fresh;
 
 namespace SydeNo.Tests
 {
@@ -24,25 +25,10 @@ namespace SydeNo.Tests
 
         void Start()
         {
-            Environment.SetEnvironmentVariable("SYDENO_MAPI_PROFILES", Path.Combine(dir, "profiles"));
-            Settings.List.ApplicationPath = Path.Combine(dir, "settings");
-            Dashboard.CheckItemSet.SelfCheckingAlreadyRun = false;
-            SydeNo.Database.Access.Connection.CurrentInstance = null;
-            Outlook.Connection.Instance = null;
-            typeof(Main).Assembly.GetType("SydeNo.Program").GetMethod("Init").Invoke(null, null);
+            Fresh.Start(dir, Path.Combine(dir, "settings"));
         }
 
         string Output { get { return Path.Combine(dir, "settings", "Output"); } }
-
-        static T Get<T>(object form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).GetValue(form);
-        }
-
-        static object Call(object form, string name, params object[] args)
-        {
-            return form.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
-        }
 
         // Runs act on the UI thread's timer while a dialog is up, once the first form of type T shows.
         static System.Windows.Forms.Timer OnOpen<T>(Action<T> act) where T : Form
@@ -93,35 +79,6 @@ namespace SydeNo.Tests
             Outlook.Profile.CreateProfile(name);
             File.WriteAllLines(Path.Combine(dir, "profiles", name + ".profile"), new[] { MakePst("mail") });
             return name;
-        }
-
-        static IEnumerable<RDO> Mails(MessageBase message)
-        {
-            foreach (MessageBase one in message)
-            {
-                if (one is RDO) yield return (RDO)one;
-                else foreach (RDO below in Mails(one)) yield return below;
-            }
-        }
-
-        static List<RDO> MailsIn(string pst)
-        {
-            return MessageBase.Create(pst).Cast<MessageBase>().SelectMany(Mails).ToList();
-        }
-
-        // Waits for the run Main has started to stop, Main's own stop handler first.
-        static void WaitForStop(Action start)
-        {
-            bool stopped = false;
-            CollectorManager.Instance.AfterStopped += delegate { stopped = true; };
-            start();
-            DateTime end = DateTime.Now.AddSeconds(90);
-            while (!stopped && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(50);
-            }
-            Assert.True(stopped, "the run did not stop");
         }
 
         static IEnumerable<TreeNode> All(TreeNodeCollection nodes)

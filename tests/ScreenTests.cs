@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using MsgKit;
 using SydeNo.Database;
 using Xunit;
+using static SydeNo.Tests.Fresh;
 
 namespace SydeNo.Tests
 {
@@ -19,16 +20,7 @@ namespace SydeNo.Tests
         // Program.Init as the program runs it, on a fresh settings folder and a fresh database.
         void Start()
         {
-            Environment.SetEnvironmentVariable("SYDENO_MAPI_PROFILES", Path.Combine(dir, "profiles"));
-            Settings.List.ApplicationPath = dir;
-            Dashboard.CheckItemSet.SelfCheckingAlreadyRun = false;
-            SydeNo.Database.Access.Connection.CurrentInstance = null;
-            typeof(Main).Assembly.GetType("SydeNo.Program").GetMethod("Init").Invoke(null, null);
-        }
-
-        static T Get<T>(object form, string name)
-        {
-            return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            Fresh.Start(dir, dir);
         }
 
         // P1: the main window starts on a fresh folder: a caption with the licence, on first
