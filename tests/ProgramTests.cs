@@ -253,10 +253,9 @@ namespace SydeNo.Tests
             }
         }
 
-        // P20: minimizing hides the window behind the tray icon. (Its double-click does not
-        // restore it under Mono: Show raises SizeChanged while still minimized, which hides it.)
+        // P20: minimizing hides the window behind the tray icon; its double-click brings it back.
         [Fact]
-        public void MinimizeHidesToTray()
+        public void MinimizeHidesToTrayAndDoubleClickRestores()
         {
             Start();
             // Mono minimizes a window only through an EWMH window manager.
@@ -266,17 +265,26 @@ namespace SydeNo.Tests
                 try
                 {
                     main.Show();
-                    System.Threading.Thread.Sleep(1000);
+                    Pump(1000);
                     main.WindowState = FormWindowState.Minimized;
-                    for (int i = 0; i < 40 && main.Visible; i++)
-                    {
-                        Application.DoEvents();
-                        System.Threading.Thread.Sleep(50);
-                    }
+                    Pump(2000);
                     Assert.False(main.Visible);
                     Assert.True(Get<NotifyIcon>(main, "notifyIcon").Visible);
+                    Call(main, "notifyIcon_MouseDoubleClick", null, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+                    Pump(2000);
+                    Assert.True(main.Visible);
+                    Assert.Equal(FormWindowState.Normal, main.WindowState);
                 }
                 finally { openbox.Kill(); }
+            }
+        }
+
+        static void Pump(int milliseconds)
+        {
+            for (int i = 0; i < milliseconds / 50; i++)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(50);
             }
         }
 

@@ -478,6 +478,8 @@ namespace SydeNo
 
             this.Hide();
             this.notifyIcon.Visible = true;
+            // Hidden, it is left Normal, so that Show brings it back rather than minimized again.
+            this.WindowState = FormWindowState.Normal;
         }
         private void notifyIcon_MouseDoubleClick(object sender, MouseEventArgs e)
         {
