@@ -13,22 +13,8 @@ namespace SydeNo.Tests
 {
     // Backup runs as the program joins them: a source is queued, the MessageCopier worker walks
     // it, and Main.Process writes the text tree, the run's PST, user.log and the relations.
-    public class BackupTests : IDisposable
+    public class BackupTests : ProgramFolder
     {
-        readonly string dir = Path.Combine(Path.GetTempPath(), "BackupTests" + Guid.NewGuid().ToString("N"));
-
-        public void Dispose()
-        {
-            try { Directory.Delete(dir, true); } catch { }
-        }
-
-        void Start()
-        {
-            Fresh.Start(dir, Path.Combine(dir, "settings"));
-        }
-
-        string Output { get { return Path.Combine(dir, "settings", "Output"); } }
-
         string MakeMsg(string folder, string file, string subject)
         {
             Directory.CreateDirectory(folder);

@@ -7,18 +7,12 @@ using Common.License;
 using Common.Security;
 using Microsoft.Win32;
 using Xunit;
+using static SydeNo.Tests.Fresh;
 
 namespace SydeNo.Tests
 {
     public class CommonTests
     {
-        static string NewDir()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "CommonTests" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         // P18: no licence file loads as a Trial; a pasted Lite licence whose key does not match is
         // neither installed nor valid.
         [Fact]

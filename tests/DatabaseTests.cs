@@ -5,6 +5,7 @@ using Common.License;
 using SydeNo.Database;
 using SydeNo.Iterating;
 using Xunit;
+using static SydeNo.Tests.Fresh;
 using AccessConnection = SydeNo.Database.Access.Connection;
 using SqlServerConnection = SydeNo.Database.SQLServer.Connection;
 
@@ -12,24 +13,6 @@ namespace SydeNo.Tests
 {
     public class DatabaseTests
     {
-        static string NewDir()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "DatabaseTests" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
-        // The library's own settings, as Setting.Load hands them on, pointing at a new Access file.
-        static string UseAccess()
-        {
-            string file = NewDir() + "\\project.mdb";
-            ConnectionBase.SettingCurrentDatabaseType = DatabaseType.Access;
-            ConnectionBase.SettingDatabaseConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + file;
-            AccessConnection.CurrentInstance = null;
-            ConnectionBase.Initialize();
-            return file;
-        }
-
         const string LocalServer = "Server=localhost\\SQLEXPRESS;Database=MCODevelopment;User=sa;Password=pw";
 
         static void UseSqlServer()
@@ -60,8 +43,7 @@ namespace SydeNo.Tests
         [Fact]
         public void AccessInitializeCreatesAndUpdates()
         {
-            string file = UseAccess();
-            Assert.True(File.Exists(file.Replace('\\', '/')));
+            Assert.True(File.Exists(Path.Combine(UseAccess(), "project.mdb")));
             Assert.Equal(1, Scalar("SELECT COUNT(ID) FROM RELATIONCATEGORY WHERE ID=1"));
 
             ConnectionBase.Instance.Execute("DROP TABLE JOBITEMS");

@@ -15,6 +15,7 @@ using SydeNo.Mailing;
 using SydeNo.Messages;
 using SydeNo.Messages.Web;
 using Xunit;
+using static SydeNo.Tests.Fresh;
 using AccessConnection = SydeNo.Database.Access.Connection;
 using ConnectionBase = SydeNo.Database.ConnectionBase;
 using Group = SydeNo.Mailing.Group;
@@ -25,21 +26,10 @@ namespace SydeNo.Tests
 {
     public class LibraryTests
     {
-        static string NewDir()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), "LibraryTests" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
-
         // A new Access project, no licence (Trial), and the scan queue as Program sets it up.
         static string UseAccess()
         {
-            string dir = NewDir();
-            ConnectionBase.SettingCurrentDatabaseType = DatabaseType.Access;
-            ConnectionBase.SettingDatabaseConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + dir + "/project.mdb";
-            AccessConnection.CurrentInstance = null;
-            ConnectionBase.Initialize();
+            string dir = Fresh.UseAccess();
             Base.CurrentLicense = new Base();
             Queue.Instance = new Queue();
             return dir;

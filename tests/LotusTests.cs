@@ -16,8 +16,7 @@ namespace SydeNo.Tests
         {
             Assert.True(Connection.Verify(""));
 
-            string dir = Path.Combine(Path.GetTempPath(), "LotusTests" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
+            string dir = Fresh.NewDir();
             string nsf = Path.Combine(dir, "mail.nsf"), file = Path.Combine(dir, "note.txt");
             File.WriteAllText(file, "attached text");
 

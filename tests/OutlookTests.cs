@@ -12,11 +12,10 @@ namespace SydeNo.Tests
 {
     public class OutlookTests : IDisposable
     {
-        readonly string dir = Path.Combine(Path.GetTempPath(), "OutlookTests" + Guid.NewGuid().ToString("N"));
+        readonly string dir = Fresh.NewDir();
 
         public OutlookTests()
         {
-            Directory.CreateDirectory(dir);
             Environment.SetEnvironmentVariable("SYDENO_MAPI_PROFILES", Path.Combine(dir, "profiles"));
             Outlook.Connection.Instance = null;
         }

@@ -14,22 +14,8 @@ using static SydeNo.Tests.Fresh;
 namespace SydeNo.Tests
 {
     // EmailSafe.exe's screens and command line as the user drives them.
-    public class ProgramTests : IDisposable
+    public class ProgramTests : ProgramFolder
     {
-        readonly string dir = Path.Combine(Path.GetTempPath(), "ProgramTests" + Guid.NewGuid().ToString("N"));
-
-        public void Dispose()
-        {
-            try { Directory.Delete(dir, true); } catch { }
-        }
-
-        void Start()
-        {
-            Fresh.Start(dir, Path.Combine(dir, "settings"));
-        }
-
-        string Output { get { return Path.Combine(dir, "settings", "Output"); } }
-
         // Runs act on the UI thread's timer while a dialog is up, once the first form of type T shows.
         static System.Windows.Forms.Timer OnOpen<T>(Action<T> act) where T : Form
         {
@@ -276,15 +262,6 @@ namespace SydeNo.Tests
                     Assert.Equal(FormWindowState.Normal, main.WindowState);
                 }
                 finally { openbox.Kill(); }
-            }
-        }
-
-        static void Pump(int milliseconds)
-        {
-            for (int i = 0; i < milliseconds / 50; i++)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(50);
             }
         }
 

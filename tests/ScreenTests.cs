@@ -15,7 +15,7 @@ namespace SydeNo.Tests
 {
     public class ScreenTests
     {
-        readonly string dir = Path.Combine(Path.GetTempPath(), "ScreenTests" + Guid.NewGuid().ToString("N"));
+        readonly string dir = NewDir();
 
         // Program.Init as the program runs it, on a fresh settings folder and a fresh database.
         void Start()
