@@ -75,12 +75,19 @@ namespace SydeNo.Tests
             Assert.Contains("1 messages exported", log);
         }
 
-        // P9: pasted text that is no path is saved as a file in the pasted folder and backed up.
+        // P9: text copied by another program (xclip) that is no path is saved as a file in the
+        // pasted folder and backed up.
         [Fact]
         public void PastedTextIsSavedAndBackedUp()
         {
             Start();
-            Clipboard.SetText("words to keep");
+            ProcessStartInfo xclip = new ProcessStartInfo("xclip", "-selection clipboard") { UseShellExecute = false, RedirectStandardInput = true };
+            using (Process copy = Process.Start(xclip))
+            {
+                copy.StandardInput.Write("words to keep");
+                copy.StandardInput.Close();
+                copy.WaitForExit();
+            }
 
             Run(main => Fresh.Call(main, "AddSourceFromClipboard"));
 

@@ -83,10 +83,11 @@ namespace SydeNo
         /// </summary>
         private void AddSourceFromClipboard()
         {
-            bool s = System.Windows.Forms.Clipboard.ContainsFileDropList();
+            // A drop list that is null or empty (Mono reports one for plain text) counts as no files.
+            StringCollection files = System.Windows.Forms.Clipboard.ContainsFileDropList() ? System.Windows.Forms.Clipboard.GetFileDropList() : null;
+            bool s = files != null && files.Count > 0;
             if (s)
             {
-                StringCollection files = System.Windows.Forms.Clipboard.GetFileDropList(); //Now i can easily enumerate though files...
                 foreach (String name in files)
                 {
                     AddSource(name);
@@ -354,7 +355,11 @@ namespace SydeNo
         }
         private void webSiteToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(Setting.LinkforWebsite);
+            try
+            {
+                System.Diagnostics.Process.Start(Setting.LinkforWebsite);
+            }
+            catch (Exception excp) { Log.Add(excp); }
         }
         private void loadLicenseToolStripMenuItem_Click(object sender, EventArgs e)
         {
