@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -239,27 +240,46 @@ namespace SydeNo.Tests
             }
         }
 
-        // P20: minimizing hides the window behind the tray icon; its double-click brings it back.
+        // The X windows that xdotool finds by name and sees on screen, from outside the process.
+        static string VisibleWindows(string name)
+        {
+            ProcessStartInfo info = new ProcessStartInfo("xdotool", "search --onlyvisible --name \"" + name + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process xdotool = Process.Start(info))
+            {
+                string found = xdotool.StandardOutput.ReadToEnd().Trim();
+                xdotool.WaitForExit();
+                return found;
+            }
+        }
+
+        // P20: minimizing by the window manager hides the real window behind the tray icon; its
+        // double-click brings it back, twice in a row.
         [Fact]
         public void MinimizeHidesToTrayAndDoubleClickRestores()
         {
             Start();
             // Mono minimizes a window only through an EWMH window manager.
-            using (System.Diagnostics.Process openbox = System.Diagnostics.Process.Start("openbox"))
+            using (Process openbox = Process.Start("openbox"))
             using (Main main = new Main())
             {
                 try
                 {
                     main.Show();
                     Pump(1000);
-                    main.WindowState = FormWindowState.Minimized;
-                    Pump(2000);
-                    Assert.False(main.Visible);
-                    Assert.True(Get<NotifyIcon>(main, "notifyIcon").Visible);
-                    Call(main, "notifyIcon_MouseDoubleClick", null, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
-                    Pump(2000);
-                    Assert.True(main.Visible);
-                    Assert.Equal(FormWindowState.Normal, main.WindowState);
+                    string window = VisibleWindows("^EmailSafe, SydeNo");
+                    Assert.NotEqual("", window);
+                    for (int round = 0; round < 2; round++)
+                    {
+                        Process.Start("xdotool", "windowminimize " + window).WaitForExit();
+                        Pump(2000);
+                        Assert.Equal("", VisibleWindows("^EmailSafe, SydeNo"));
+                        Assert.True(Get<NotifyIcon>(main, "notifyIcon").Visible);
+                        Call(main, "notifyIcon_MouseDoubleClick", null, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
+                        Pump(2000);
+                        Assert.Equal(window, VisibleWindows("^EmailSafe, SydeNo"));
+                        Assert.True(main.Visible);
+                        Assert.Equal(FormWindowState.Normal, main.WindowState);
+                    }
                 }
                 finally { openbox.Kill(); }
             }

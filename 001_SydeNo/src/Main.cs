@@ -483,13 +483,15 @@ namespace SydeNo
 
             this.Hide();
             this.notifyIcon.Visible = true;
-            // Hidden, it is left Normal, so that Show brings it back rather than minimized again.
-            this.WindowState = FormWindowState.Normal;
         }
         private void notifyIcon_MouseDoubleClick(object sender, MouseEventArgs e)
         {
+            // Mono raises SizeChanged inside Show while the window manager still has the window
+            // minimized; Main_SizeChanged would hide it again at once.
+            SizeChanged -= Main_SizeChanged;
             Show();
             WindowState = FormWindowState.Normal;
+            SizeChanged += Main_SizeChanged;
             this.Focus();
         }
         private void refreshToolStripMenuItem1_Click(object sender, EventArgs e)
