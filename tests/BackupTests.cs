@@ -173,7 +173,27 @@ namespace SydeNo.Tests
             }
         }
 
-        // MessageCopier walks only along the source's path, and never into its own output store.
+        // L1, P5: the mails inside a zip are backed up as loose ones are, each recorded in the
+        // database under a logical path naming the zip.
+        [Fact]
+        public void ZipMailsAreBackedUpUnderTheZipsPath()
+        {
+            Start();
+            MakeMsg(Path.Combine(dir, "pack"), "Zipped 1.msg", "One");
+            MakeMsg(Path.Combine(dir, "pack"), "Zipped 2.msg", "Two");
+            string zip = Path.Combine(dir, "pack.zip");
+            new ICSharpCode.SharpZipLib.Zip.FastZip().CreateZip(zip, Path.Combine(dir, "pack"), false, null);
+
+            string log = Run(main => Fresh.Call(main, "AddSource", zip));
+
+            Assert.Contains("2 messages exported", log);
+            Assert.Equal(new[] { "One", "Two" }, Fresh.MailsIn(Directory.GetFiles(Output, "Backup *.pst").Single()).Select(m => m.Subject).OrderBy(s => s));
+            Assert.Equal(1L, long.Parse(SydeNo.Database.ConnectionBase.Instance.ExecuteScalar(
+                "SELECT COUNT(ID) FROM MESSAGE WHERE LOGICALPATH='" + zip + "\\Zipped 1.msg'").ToString()));
+        }
+
+        // MessageCopier walks only along the source's path, whole segment by segment, and never
+        // into its own output store.
         [Fact]
         public void CopierStaysOnTheSourcePath()
         {
@@ -182,6 +202,8 @@ namespace SydeNo.Tests
             Assert.True(check(@"c:\a"));
             Assert.True(check(@"c:\a\b\c"));
             Assert.False(check(@"c:\x"));
+            Assert.False(check(@"c:\a\b old"));
+            Assert.False(check(@"c:\a\b old\c"));
             Assert.False(check(@"c:\a\b\MC added PST"));
             Assert.False(check(@"c:\a\b\Sync Issues"));
         }

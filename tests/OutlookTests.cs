@@ -111,13 +111,13 @@ namespace SydeNo.Tests
             Assert.Equal(new[] { "Report", "Memo" }, Walk(MessageBase.Create("OutlookProfile://Work")).OfType<RDO>().Select(m => m.Subject));
         }
 
-        // A profile path naming a store walks that store only.
+        // A profile path naming a store walks that store only, not one whose name begins its name.
         [Fact]
         public void ProfilePathNamingAStoreWalksThatStoreOnly()
         {
             Profile.CreateProfile("Work");
-            File.WriteAllLines(ProfileFile("Work"), new[] { MakePst("mail", "Report"), MakePst("other", "Memo") });
-            Assert.Equal(new[] { "Memo" }, Walk(MessageBase.Create("OutlookProfile://Work/Other/Inbox")).OfType<RDO>().Select(m => m.Subject));
+            File.WriteAllLines(ProfileFile("Work"), new[] { MakePst("mail", "Report"), MakePst("other", "Memo"), MakePst("otherArchive", "Old") });
+            Assert.Equal(new[] { "Old" }, Walk(MessageBase.Create("OutlookProfile://Work/OtherArchive/Inbox")).OfType<RDO>().Select(m => m.Subject));
         }
 
         // L2: a mail is copied into a new PST, in a folder path that mirrors the source's.

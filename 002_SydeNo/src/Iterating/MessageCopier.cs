@@ -16,11 +16,11 @@ namespace SydeNo.Iterating
 		bool IsInRightPath(string CurrentPath, string TargetPath)
 		{
 			// Comparison is case-insensitive. A path holding "mc added pst" after its first
-			// character, or "sync issues" anywhere, is rejected. Otherwise one path must be a
-			// prefix of the other: with target "c:\a\b", both "c:\a" and "c:\a\b\c" pass, while
-			// "c:\x" fails.
-			CurrentPath = CurrentPath.ToLower();
-			TargetPath = TargetPath.ToLower();
+			// character, or "sync issues" anywhere, is rejected. Otherwise one path must lie on the
+			// other, whole segment by segment: with target "c:\a\b", both "c:\a" and "c:\a\b\c"
+			// pass, while "c:\x" and "c:\a\b old" fail.
+			CurrentPath = CurrentPath.ToLower().Replace('\\', '/').TrimEnd('/') + "/";
+			TargetPath = TargetPath.ToLower().Replace('\\', '/').TrimEnd('/') + "/";
 
 			if (CurrentPath.IndexOf("mc added pst") >0 ) return false;
 
@@ -34,7 +34,10 @@ namespace SydeNo.Iterating
 
 		public override void Iterating(SydeNo.Messages.MessageBase theMessage, string theOriginalSource) 
 		{
-			if (! this.IsInRightPath( theMessage.SourcePath, theOriginalSource)  )
+			// A zip's entry is extracted into the container cache: its logical path is the one on
+			// the source's path.
+			string path = theMessage.ContainerCache.IsCachedSource(theMessage.SourcePath) ? theMessage.LogicalPath : theMessage.SourcePath;
+			if (! this.IsInRightPath( path, theOriginalSource)  )
 				return ;
 
 			// this.CanCancel property checks whether user cancels this action. 

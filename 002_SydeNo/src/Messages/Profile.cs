@@ -48,10 +48,10 @@ namespace SydeNo.Messages
 			string childpath = parent.ToLower() + "/" + storename.ToLower();
 
 			// A path naming just the profile accepts every store; a longer path accepts only
-			// stores whose lowercased path it starts with.
+			// the store whose lowercased path it starts with, up to a separator.
 			if (parent.ToLower() == SourcePath.ToLower() ) return true;
 		
-			if (SourcePath.ToLower().StartsWith(childpath)) return true;
+			if ((SourcePath.ToLower() + "/").StartsWith(childpath + "/")) return true;
 
 			return false;
 		}

@@ -78,9 +78,9 @@ namespace SydeNo.Messages
     }
 
 		/// <summary>
-		/// Opens a saved message file by path. The logical path is the file path itself rather than
-		/// a parent path. FileSize is first taken from the file on disk, then replaced by the
-		/// item's size in LoadMetadata.
+		/// Opens a saved message file by path, under the logical path given (a zip's entry is
+		/// extracted into the cache but named under the zip). FileSize is first taken from the file
+		/// on disk, then replaced by the item's size in LoadMetadata.
 		/// </summary>
 		public RDO(string theSourcePath,string theParentLogicalPath)
 		{
@@ -88,7 +88,7 @@ namespace SydeNo.Messages
 			{
 				FileSize = new System.IO.FileInfo(theSourcePath).Length;
 				SourcePath = theSourcePath;
-				LogicalPath = theSourcePath;
+				LogicalPath = theParentLogicalPath;
 
 				OriginalObject = Outlook.Connection.GetBy(theSourcePath);
 
