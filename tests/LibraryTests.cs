@@ -339,8 +339,8 @@ namespace SydeNo.Tests
             }
         }
 
-        // L6: a page behind a stored form login is downloaded after the login post, its links are
-        // found and queued, and the proxy test times a download.
+        // L6: pages behind a stored form login are downloaded after one login post, their links
+        // are found and queued, and the proxy test times a download.
         [Fact]
         public void WebPageLogsInAndQueuesLinks()
         {
@@ -361,6 +361,10 @@ namespace SydeNo.Tests
                 WebPage page = new WebPage(web.Url + "page.html");
                 Assert.Equal(new[] { web.Url + "other.htm", web.Url + "next.html" }, page.Links);
                 Assert.StartsWith("POST /login user=me&pwd=pw", web.Requests[0]);
+                // Later pages of the site carry the login's cookie without logging in again.
+                foreach (string later in new[] { "next.html", "third.html" })
+                    Assert.Equal(new[] { web.Url + "other.htm", web.Url + "next.html" }, new WebPage(web.Url + later).Links);
+                Assert.Single(web.Requests, r => r.StartsWith("POST"));
 
                 Queue.Instance.EnQueue(page);
                 Assert.Equal(2, Queue.Instance.Count);
@@ -374,7 +378,8 @@ namespace SydeNo.Tests
         }
 
         // L10: the self check reports each item and the failure count; a newer published version
-        // fails the version check, and the version page is asked with the running version.
+        // fails the version check, and the version page is asked with the running version; a
+        // machine without Outlook fails the Outlook check.
         [Fact]
         public void SelfCheckReportsEachItem()
         {
@@ -393,7 +398,9 @@ namespace SydeNo.Tests
                 Assert.Contains("True Checking License: pass. This is a trial version.  ", messages);
                 Assert.Contains("True Checking Database connection: pass. Database Type is: Access ", messages);
                 Assert.Contains(messages, m => m.StartsWith("False Checking Latest Version: fail. New version is availble at http://127.0.0.1/new.zip. The latest version is 99.0"));
-                Assert.Equal("False Found error(s), 1 of 4", messages.Last());
+                // No Outlook here: neither its uninstall entry nor Outlook.exe.
+                Assert.Contains(messages, m => m.StartsWith("False Checking Microsoft Office Outlook installation: fail") && m.Contains("Microsoft Office Outlook can not be found"));
+                Assert.Equal("False Found error(s), 2 of 4", messages.Last());
                 Assert.EndsWith("SydeNo Version: 3.9.0.0 T", web.Requests[0]);
             }
         }

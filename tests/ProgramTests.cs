@@ -96,7 +96,8 @@ namespace SydeNo.Tests
         }
 
         // P11: a new job comes in Disabled; Enable enables that job only, keeping its name; an edit
-        // of its Job Name cell renames it; Delete refuses the current job and removes another.
+        // of another cell is undone; an edit of its Job Name cell renames it, and only that; Delete
+        // refuses the current job and removes another.
         [Fact]
         public void GridNewEnableRenameDelete()
         {
@@ -114,6 +115,14 @@ namespace SydeNo.Tests
                 Call(main, "enableAJobToolStripMenuItem_Click", null, EventArgs.Empty);
                 Assert.Equal("Enabled", row("New created job").Cells[1].Value.ToString().Trim());
                 Assert.Equal("Disabled", row(Job.DefaultJobName).Cells[1].Value.ToString().Trim());
+
+                // Typing into another column is undone when the cell is left.
+                grid.CurrentCell = row("New created job").Cells[1];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "Hacked";
+                grid.CurrentCell = row("New created job").Cells[3];
+                Application.DoEvents();
+                Assert.Equal("Enabled", row("New created job").Cells[1].Value.ToString().Trim());
 
                 grid.CurrentCell = row("New created job").Cells[3];
                 grid.BeginEdit(true);
@@ -240,16 +249,22 @@ namespace SydeNo.Tests
             }
         }
 
-        // The X windows that xdotool finds by name and sees on screen, from outside the process.
-        static string VisibleWindows(string name)
+        // The X windows named so that xdotool sees on screen, from outside the process, once
+        // some are (or none is, as asked), pumping the UI thread for up to 10 s.
+        static string WindowsOnScreen(string name, bool shown)
         {
-            ProcessStartInfo info = new ProcessStartInfo("xdotool", "search --onlyvisible --name \"" + name + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
-            using (Process xdotool = Process.Start(info))
+            string found = null;
+            for (int i = 0; i < 20 && (found == null || (found != "") != shown); i++)
             {
-                string found = xdotool.StandardOutput.ReadToEnd().Trim();
-                xdotool.WaitForExit();
-                return found;
+                Pump(500);
+                ProcessStartInfo info = new ProcessStartInfo("xdotool", "search --onlyvisible --name \"" + name + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
+                using (Process xdotool = Process.Start(info))
+                {
+                    found = xdotool.StandardOutput.ReadToEnd().Trim();
+                    xdotool.WaitForExit();
+                }
             }
+            return found;
         }
 
         // P20: minimizing by the window manager hides the real window behind the tray icon; its
@@ -264,19 +279,19 @@ namespace SydeNo.Tests
             {
                 try
                 {
-                    main.Show();
+                    // The window manager settles first: a window it finds already mapped at its
+                    // start can be left unmapped.
                     Pump(1000);
-                    string window = VisibleWindows("^EmailSafe, SydeNo");
+                    main.Show();
+                    string window = WindowsOnScreen("^EmailSafe, SydeNo", true);
                     Assert.NotEqual("", window);
                     for (int round = 0; round < 2; round++)
                     {
                         Process.Start("xdotool", "windowminimize " + window).WaitForExit();
-                        Pump(2000);
-                        Assert.Equal("", VisibleWindows("^EmailSafe, SydeNo"));
+                        Assert.Equal("", WindowsOnScreen("^EmailSafe, SydeNo", false));
                         Assert.True(Get<NotifyIcon>(main, "notifyIcon").Visible);
                         Call(main, "notifyIcon_MouseDoubleClick", null, new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0));
-                        Pump(2000);
-                        Assert.Equal(window, VisibleWindows("^EmailSafe, SydeNo"));
+                        Assert.Equal(window, WindowsOnScreen("^EmailSafe, SydeNo", true));
                         Assert.True(main.Visible);
                         Assert.Equal(FormWindowState.Normal, main.WindowState);
                     }

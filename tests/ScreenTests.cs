@@ -42,18 +42,20 @@ namespace SydeNo.Tests
             }
         }
 
-        // P15: the output folder chosen in Options is the one the next start hands to the exporters.
+        // P15: the output folder chosen in Options is the one the next start hands to the exporters;
+        // an empty one keeps it.
         [Fact]
         public void OptionsOutputFolderUsedAfterRestart()
         {
             Start();
             string output = Path.Combine(dir, "Elsewhere");
-            using (FormOptions options = new FormOptions())
-            {
-                options.Show();
-                Get<TextBox>(options, "textBoxOutput").Text = output;
-                Get<Button>(options, "buttonOK").PerformClick();
-            }
+            foreach (string chosen in new[] { output, "" })
+                using (FormOptions options = new FormOptions())
+                {
+                    options.Show();
+                    Get<TextBox>(options, "textBoxOutput").Text = chosen;
+                    Get<Button>(options, "buttonOK").PerformClick();
+                }
             Start();
             using (Main main = new Main())
             {

@@ -28,7 +28,8 @@ namespace SydeNo
 
         private void buttonOK_Click(object sender, EventArgs e)
         {
-            Setting.PathOutput = textBoxOutput.Text;
+            // An empty output folder keeps the one set before: the next start creates it.
+            if (textBoxOutput.Text.Trim() != "") Setting.PathOutput = textBoxOutput.Text;
             Setting.UniqueOnly = checkBoxUniqueOnly.Checked;
             this.Close();
         }

@@ -656,7 +656,8 @@ namespace SydeNo
             try
             {
                 // Only the Name column (3) is saved. Edits in other columns are cancelled here and
-                // again in CellValidating.
+                // in CellValidating; Mono keeps the typed text after CancelEdit, so the rows'
+                // stored values are restored.
                 if (e.ColumnIndex == 3)
                 {
                     Job j = LoadFrom(e.RowIndex);
@@ -671,6 +672,7 @@ namespace SydeNo
                 else
                 {
                     dataGridViewSource.CancelEdit();
+                    ((System.Data.DataTable)dataGridViewSource.DataSource).RejectChanges();
                 }
             }
             catch (Exception ex) { Log.Add(ex); }

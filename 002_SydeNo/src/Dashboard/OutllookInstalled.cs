@@ -16,7 +16,7 @@ namespace Dashboard
             Status = false;
             Result += "\r\n Microsoft Office Outlook can not be found";
 
-            if (Common.RegistryHelper.InstallerList.SearchUninstallString("Microsoft Office Outlook 2003") == "")
+            if (Common.RegistryHelper.InstallerList.SearchUninstallString("Microsoft Office Outlook 2003") != "")
             {
                 Status = true;
                 Result = "";

@@ -36,7 +36,12 @@ namespace SydeNo.Messages
         public List<string> ContentHashList = new List<string>();
 		private List<string> _Links = null;
 		public string CachedFileName = "";
-		public HttpClient TheWebClient = new HttpClient();
+		/// <summary>
+		/// Shared by all pages, as the logins of LoginList are, so that the pages after a login
+		/// carry its cookie.
+		/// </summary>
+		static readonly System.Net.CookieContainer LoginCookies = new System.Net.CookieContainer();
+		public HttpClient TheWebClient = new HttpClient(LoginCookies);
 		/// <summary>
 		/// Shared by all pages: IsTempError raises it for timeouts, refused connections and
 		/// unresolved names, and Init sets it back to 0.
