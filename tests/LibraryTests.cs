@@ -429,6 +429,7 @@ namespace SydeNo.Tests
         public void BouncesByPostmasterSenderOrBody()
         {
             Assert.True(FoundAddress.IsPossibleIncludedBouncedAddress(new Mail { Sender = "MAILER-DAEMON@mx.test" }));
+            Assert.True(FoundAddress.IsPossibleIncludedBouncedAddress(new Mail { Sender = "Postmaster@mx.test", Body = "" }));
             Assert.True(FoundAddress.IsPossibleIncludedBouncedAddress(new Mail { Sender = "bob@x.test", Body = "550 User unknown" }));
             Assert.False(FoundAddress.IsPossibleIncludedBouncedAddress(new Mail { Sender = "bob@x.test", Body = "user unknown" }));
             Assert.False(FoundAddress.IsPossibleIncludedBouncedAddress(new WebPage("http://127.0.0.1/")));
@@ -443,6 +444,7 @@ namespace SydeNo.Tests
             Assert.Equal("http://site.test/a/", URL.GetPathOnly("http://site.test/a/b.html"));
             Assert.Equal(new[] { "http://site.test/a/b.html", "http://x.test/c", "mailto:me@x.test" },
                 URL.GetURLsByhref("<a href=\"b.html\"> <a href='http://x.test/c'> <a href=\"mailto:me@x.test\">", "http://site.test/a/"));
+            Assert.Equal(new[] { "http://site.test/c.html" }, URL.GetURLsByhref("<a href=\"/c.html\">", "http://site.test/a/"));
             Assert.Equal(new[] { "http://x.test/c" }, URL.GetURLsByhttp("see \"http://x.test/c\" now"));
             Assert.False(URL.IsValidURL("http://x.test/<b>"));
             Assert.Equal(".pdf", URL.GetExtension("http://x.test/file.PDF?x=1"));
@@ -457,6 +459,26 @@ namespace SydeNo.Tests
             Assert.Equal("http://a.test", sites.ToString());
             Assert.True(sites.IsInList("http://A.test/z"));
             Assert.False(sites.IsInList("http://b.test/z"));
+            // An empty list saved and loaded back still allows every site.
+            sites.Load(new SydeNo.Messages.Web.List().ToString());
+            Assert.True(sites.IsInList("http://b.test/z"));
+        }
+
+        // A zip's files are its children; its folder entries are not.
+        [Fact]
+        public void ZipYieldsFilesNotFolders()
+        {
+            string zip = Path.Combine(Fresh.NewDir(), "pack.zip");
+            using (ICSharpCode.SharpZipLib.Zip.ZipOutputStream output = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(File.Create(zip)))
+            {
+                output.PutNextEntry(new ICSharpCode.SharpZipLib.Zip.ZipEntry("sub/"));
+                output.PutNextEntry(new ICSharpCode.SharpZipLib.Zip.ZipEntry("sub/a.txt"));
+                byte[] text = Encoding.ASCII.GetBytes("ann@zip.test");
+                output.Write(text, 0, text.Length);
+            }
+            MessageBase child = MessageBase.Create(zip).Single();
+            Assert.Equal(zip + @"\sub/a.txt", child.LogicalPath);
+            Assert.Equal("ann@zip.test", File.ReadAllText(child.SourcePath));
         }
 
         // Lite refuses the Pro file types; Pro, Enterprise and Trial take all.

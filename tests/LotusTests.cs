@@ -48,6 +48,8 @@ namespace SydeNo.Tests
             Assert.Equal(new DateTime(2020, 1, 3), first.TimeReceived);
             Assert.Equal("Hello Bob", first.Body);
             Assert.Equal(1, first.AttachmentCount);
+            // The names stay readable once the count is known.
+            Assert.Equal(";note.txt", first.AttachmentNameList);
             Assert.Equal(0, mails[1].AttachmentCount);
             Assert.Equal(DateTime.MinValue, mails[1].TimeSent);
 

@@ -115,11 +115,14 @@ namespace SydeNo.Messages
                     // break is not found.
                     addressList.AddRange(GetBy(oneLine, "TextFile"));
                 }
-                sr.Close();
             }
             catch (Exception ex)
             {
                 Log.Add(ex);
+            }
+            finally
+            {
+                if (sr != null) sr.Close();
             }
             return addressList;
         }
@@ -136,11 +139,14 @@ namespace SydeNo.Messages
                     string oneLine = sr.ReadLine();
                     addressList.AddRange(GetBy(oneLine, "TextFile"));
                 }
-                sr.Close();
             }
             catch (Exception ex)
             {
                 Log.Add("Can not open this file :" + theTextfile.SourcePath, ex);
+            }
+            finally
+            {
+                if (sr != null) sr.Close();
             }
 
             return addressList;
@@ -158,11 +164,14 @@ namespace SydeNo.Messages
                 sr = new FilterReader(file.SourcePath);
                 string text = sr.ReadToEnd();
                 addressList.AddRange(GetBy(text, "iFilter"));
-                sr.Close();
             }
             catch (Exception ex)
             {
                 Log.Add("Can not open this file :" + file.SourcePath, ex);
+            }
+            finally
+            {
+                if (sr != null) sr.Close();
             }
 
             return addressList;
@@ -182,7 +191,7 @@ namespace SydeNo.Messages
                 return true;
 
 
-            if (from.StartsWith("postermaster@"))
+            if (from.StartsWith("postmaster@"))
                 return true;
 
             string body = oneemail.Body;

@@ -9,7 +9,7 @@ namespace SydeNo.Messages
     {
         public static string Extract(string theOriginalFile)
         {
-            return new FilterReader(theOriginalFile).ReadToEnd();
+            using (FilterReader reader = new FilterReader(theOriginalFile)) return reader.ReadToEnd();
         }
         public static string Extract(RDO instance)
         {

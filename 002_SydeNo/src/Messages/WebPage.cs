@@ -51,7 +51,7 @@ namespace SydeNo.Messages
 		public WebPage(string url, string theLogicalPath)
 		{
 			SourcePath = url;
-			LogicalPath = url;
+			LogicalPath = theLogicalPath;
 		}
 
 		public WebPage(string url)
@@ -70,7 +70,9 @@ namespace SydeNo.Messages
 		{		
 			try
 			{		
-				// Each call picks a new temp name that keeps the URL's extension.
+				// Each call deletes the file of the call before and picks a new temp name that
+				// keeps the URL's extension.
+				ContainerCache.Delete(CachedFileName);
 				CachedFileName = Cache.TempFileName() + URL.GetExtension(SourcePath);
 
 				if (BlackKeyWordList.Instance.InList(SourcePath))
@@ -194,9 +196,10 @@ namespace SydeNo.Messages
 			if (!File.Exists(CachedFileName)) return;
 
 			_Links = new List<string>();
+			StreamReader reader = null;
 			try
 			{
-				StreamReader reader = new StreamReader(CachedFileName);
+				reader = new StreamReader(CachedFileName);
 				while (!reader.EndOfStream) 
 				{
 					string line = reader.ReadLine();
@@ -212,11 +215,14 @@ namespace SydeNo.Messages
 					onelinelinks = URL.GetURLsByhref(line, CurrentPath);
 					foreach (string url in onelinelinks) { Add(url);}
 				}
-				reader.Close();
 			}
 			catch(Exception ex)
 			{
 				Log.Add(ex);
+			}
+			finally
+			{
+				if (reader != null) reader.Close();
 			}
 		}
         #endregion

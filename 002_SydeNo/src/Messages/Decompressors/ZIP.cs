@@ -32,37 +32,46 @@ namespace SydeNo.Messages.Decompressors
 			string extractedFile = "";
 			FileStream fs = File.OpenRead(this.SourcePath);
 			ZipInputStream s=new ZipInputStream(fs);
-			while (true) 
+			try
 			{
-				ZipEntry entry;
-				try
+				while (true) 
 				{
-					// A read or extraction error marks the archive as Error and ends the
-					// enumeration. Entries already yielded stay yielded.
-					entry =  s.GetNextEntry();
-					if (entry == null) break;
-					extractedFile = SaveIntoCache(entry, s);
-				}
-				catch (Exception ex)
-				{
-					this.Status = "Error";
-					this.ErrorMessage = ex.Message;
-					break;
-				}
+					ZipEntry entry;
+					try
+					{
+						// A read or extraction error marks the archive as Error and ends the
+						// enumeration. Entries already yielded stay yielded.
+						entry =  s.GetNextEntry();
+						if (entry == null) break;
+						// A folder entry has no content of its own.
+						if (entry.IsDirectory) continue;
+						extractedFile = SaveIntoCache(entry, s);
+					}
+					catch (Exception ex)
+					{
+						this.Status = "Error";
+						this.ErrorMessage = ex.Message;
+						break;
+					}
 
-				//the recognized message object will be -> yield return.
-				//the yield return will return back too, and resume the loop
-				if (File.Exists(extractedFile))
-				{
-					// Entries with no extracted file are skipped. For logical path "x.zip" and
-					// entry "a/b.eml" the child path is "x.zip\a/b.eml".
-					MessageBase oneMsg = Create(extractedFile,LogicalPath + @"\" + entry.Name);
-					oneMsg.Owner = this.Owner;
-					yield return oneMsg;
-				}
-			} // while (true)
-			s.Close();
-			fs.Close();
+					//the recognized message object will be -> yield return.
+					//the yield return will return back too, and resume the loop
+					if (File.Exists(extractedFile))
+					{
+						// Entries with no extracted file are skipped. For logical path "x.zip" and
+						// entry "a/b.eml" the child path is "x.zip\a/b.eml".
+						MessageBase oneMsg = Create(extractedFile,LogicalPath + @"\" + entry.Name);
+						oneMsg.Owner = this.Owner;
+						yield return oneMsg;
+					}
+				} // while (true)
+			}
+			finally
+			{
+				// Also reached when the caller stops early or a child throws.
+				s.Close();
+				fs.Close();
+			}
 		}
 
 		private string SaveIntoCache(ZipEntry theEntry, ZipInputStream s)
@@ -74,25 +83,33 @@ namespace SydeNo.Messages.Decompressors
 			try
 			{
 				FileStream file = File.Create(extractedFile);
-				int size = 2048;
-				byte[] data = new byte[2048];
-				while (true)
+				try
 				{
-					// Read returns 0 at the end of the current entry, which ends the copy.
-					size = s.Read(data, 0, data.Length);
-					if (size > 0)
+					int size = 2048;
+					byte[] data = new byte[2048];
+					while (true)
 					{
-						file.Write(data, 0, size);
+						// Read returns 0 at the end of the current entry, which ends the copy.
+						size = s.Read(data, 0, data.Length);
+						if (size > 0)
+						{
+							file.Write(data, 0, size);
+						}
+						else
+							break;
 					}
-					else
-						break;
 				}
-				file.Close();
+				finally
+				{
+					file.Close();
+				}
 			}
 			catch (Exception ex)
 			{
 				this.Status = "Error";
 				this.ErrorMessage = ex.Message;
+				// The enumeration's catch ends it, so a partial file is not yielded.
+				throw;
 			}
 			return extractedFile;
 		}

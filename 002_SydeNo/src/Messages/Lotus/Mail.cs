@@ -181,12 +181,12 @@ namespace SydeNo.Messages.Lotus
             get
             {
                 string value = "";
-                // Names are joined only while attachmentCount_ is still unset. Each name gets a
-                // ";" in front, so names a and b give ";a;b".
-                if (attachmentCount_ == int.MinValue)
+                // Each name gets a ";" in front, so names a and b give ";a;b". A result from
+                // @AttachmentNames that is not an array gives "", as AttachmentCount counts it 0.
+                object o = Connection.GetobjectBy("@AttachmentNames", theDominoMessage);
+                object[] attachmentNames = o as object[];
+                if (attachmentNames != null)
                 {
-                    object o = Connection.GetobjectBy("@AttachmentNames", theDominoMessage);
-                    object[] attachmentNames = o as object[];
                     foreach (object one in attachmentNames)
                     {
                         value += ";" + one;
@@ -367,7 +367,10 @@ namespace SydeNo.Messages.Lotus
         {
             object obj = Connection.GetobjectBy("@AttachmentNames", theDominoMessage);
 
-            object[] attachmentNames = (object[])obj;
+            // A result that is not an array has no attachments to yield, as AttachmentCount
+            // counts it 0.
+            object[] attachmentNames = obj as object[];
+            if (attachmentNames == null) yield break;
 
             foreach (object one in attachmentNames)
             {

@@ -52,19 +52,23 @@ namespace SydeNo.Messages.Lotus
                 yield break;
             }
 
-            // The document loop sits outside the try because C# does not allow yield return inside
-            // a try block that has a catch clause.
+            // The document loop sits outside the try above because C# does not allow yield return
+            // inside a try block that has a catch clause; its own try has only a finally.
             NotesDocument doc = null;
-            for (int i = 1; i <= view.EntryCount; i++)
+            try
             {
-                if (i == 1) doc = view.GetFirstDocument();
-                else doc = view.GetNextDocument(doc);
-                yield return new Mail(doc, SourcePath, LogicalPath); ;
+                for (int i = 1; i <= view.EntryCount; i++)
+                {
+                    if (i == 1) doc = view.GetFirstDocument();
+                    else doc = view.GetNextDocument(doc);
+                    yield return new Mail(doc, SourcePath, LogicalPath); ;
+                }
             }
-
-            // Reached only when the caller enumerates to the end; stopping early skips this
-            // removal.
-            c.Remove(SourcePath);
+            finally
+            {
+                // Also reached when the caller stops early or a document read throws.
+                c.Remove(SourcePath);
+            }
             yield break;
         }
     }

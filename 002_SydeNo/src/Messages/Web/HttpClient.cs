@@ -21,8 +21,8 @@ namespace SydeNo.Messages.Web
 
             try
             {
-                Headers.Add("user-agent", "Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.2; SV1; .NET CLR 1.1.4322; .NET CLR 2.0.50727)");
-                Headers.Add("Content-Type", "application/x-www-form-urlencoded");
+                Headers["user-agent"] = "Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.2; SV1; .NET CLR 1.1.4322; .NET CLR 2.0.50727)";
+                Headers["Content-Type"] = "application/x-www-form-urlencoded";
 
                 byte[] postData = System.Text.Encoding.ASCII.GetBytes(oneLogin.PostString);
 
@@ -32,6 +32,11 @@ namespace SydeNo.Messages.Web
             catch (Exception ex)
             {
                 Log.Add(ex);
+            }
+            finally
+            {
+                // The form type is for the post only, not for the downloads after it.
+                Headers.Remove("Content-Type");
             }
         }
 

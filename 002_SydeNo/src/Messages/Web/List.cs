@@ -32,7 +32,7 @@ namespace SydeNo.Messages.Web
             try
             {
                 CurrentList = new List<string>();
-                string[] currentlist = liststring.Split(";".ToCharArray());
+                string[] currentlist = liststring.Split(";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < currentlist.Length; i++)
                 {
                     CurrentList.Add(currentlist[i]);

@@ -264,11 +264,12 @@ namespace SydeNo.Messages.Web
         static string AddCurrentPath(string theCurrentPath, string oneurl)
         {
             string currentpath = theCurrentPath;
-            // Joins with a single slash: "a/" with "/b" and "a" with "b" both give "a/b". A link
-            // starting with a slash is added to the current path, not to the host root.
+            // Joins with a single slash: "a/" with "b" and "a" with "b" both give "a/b". A link
+            // starting with a slash is added to the host root: "http://h/a/" with "/b" gives
+            // "http://h/b".
             if (currentpath.EndsWith("/") && oneurl.StartsWith("/"))
             {
-                oneurl = currentpath.Substring(0, currentpath.Length - 1) + oneurl;
+                oneurl = GetBaseURL(currentpath) + oneurl;
             }
             else
             {
@@ -342,9 +343,9 @@ namespace SydeNo.Messages.Web
         //theGoogleBase = "http://www.google.com/"
         public static string GenerateGoogleBy(string theGoogleBase, string language, string theKeyWords)
         {
-            // Repeated spaces produce empty pieces, which are skipped; other characters are copied
-            // as given, with no URL encoding. Example: keywords "  red  shoes" with language en
-            // give the base followed by search?q=red+shoes&hl=en.
+            // Repeated spaces produce empty pieces, which are skipped; each word is URL-encoded,
+            // so "&" gives "%26". Example: keywords "  red  shoes" with language en give the base
+            // followed by search?q=red+shoes&hl=en.
             string[] tmp = theKeyWords.Split(@" ".ToCharArray());
             string transformed = "";
             foreach (string thestr in tmp)
@@ -352,7 +353,7 @@ namespace SydeNo.Messages.Web
                 if (thestr == "")
                     continue;
 
-                transformed += (transformed == "" ? "" : "+") + thestr;
+                transformed += (transformed == "" ? "" : "+") + Uri.EscapeDataString(thestr);
             }
 
             return ((theGoogleBase + @"search?q=" + transformed) + "&hl=") + language;
