@@ -44,12 +44,13 @@ namespace SydeNo.Tests
         }
 
         // A PST holding that mail in Inbox\Projects, made through the program's connection.
-        string MakePst(string name, string subject)
+        string MakePst(string name, string subject, bool unread = false)
         {
             string path = Path.Combine(dir, name + ".pst");
             RDOPstStore store = Outlook.Connection.Instance.Add(path, true);
             RDOMail mail = store.IPMRootFolder.Folders.Add("Inbox").Folders.Add("Projects").Items.Add("IPM.Note");
             Outlook.Connection.GetBy(MakeMsg(subject)).CopyTo(mail);
+            mail.UnRead = unread;
             mail.Save();
             Outlook.Connection.Instance.Remove(path);
             return path;
@@ -137,6 +138,17 @@ namespace SydeNo.Tests
             Assert.Equal(@"Inbox\Projects", copy.Folder);
         }
 
+        // An unread mail is copied too, and stays unread.
+        [Fact]
+        public void UnreadMailIsCopiedAndStaysUnread()
+        {
+            RDO mail = Walk(MessageBase.Create(MakePst("mail", "Report", true))).OfType<RDO>().Single();
+            Output.PST output = new Output.PST { Path = dir, Name = "backup.pst" };
+            output.Export(mail);
+            output.Clear();
+            Assert.True(Walk(MessageBase.Create(output.FullName)).OfType<RDO>().Single().UnRead);
+        }
+
         // A mail read from a .msg file has no folder: RDO.Folder is empty, and its PST copy goes
         // to SydeNoFolder.
         [Fact]
@@ -148,6 +160,44 @@ namespace SydeNo.Tests
             output.Export(mail);
             output.Clear();
             Assert.Equal("SydeNoFolder", Walk(MessageBase.Create(output.FullName)).OfType<RDO>().Single().Folder);
+        }
+
+        // A store file over 2 GB keeps its whole size.
+        [Fact]
+        public void StoreFileOver2GBKeepsItsSize()
+        {
+            string path = Path.Combine(dir, "big.pst");
+            using (FileStream file = File.Create(path))
+                file.SetLength(3L << 30);
+            MessageBase big = new MessageBase { SourcePath = path };
+            big.Init();
+            Assert.Equal(3L << 30, big.FileSize);
+        }
+
+        // A logon that fails leaves no session, so the next use of the connection logs on again
+        // and the store is added to the default profile.
+        [Fact]
+        public void FailedLogonIsTriedAgain()
+        {
+            File.WriteAllText(Path.Combine(dir, "profiles"), "");
+            Assert.NotNull(Outlook.Connection.Instance);
+            File.Delete(Path.Combine(dir, "profiles"));
+            string pst = Path.Combine(dir, "backup.pst");
+            Outlook.Connection.Instance.Add(pst, true);
+            Assert.Equal(pst, File.ReadAllLines(ProfileFile("ForSydeNoOnly")).Single().Split('\t')[0]);
+            Outlook.Connection.Instance.Remove(pst);
+        }
+
+        // A store that ClearUp detached is attached again by the next Add of its file.
+        [Fact]
+        public void StoreClearedUpIsAttachedAgain()
+        {
+            string pst = Path.Combine(dir, "backup.pst");
+            Outlook.Connection.Instance.Add(pst, true);
+            Outlook.Connection.Instance.ClearUp();
+            RDOPstStore store = Outlook.Connection.Instance.Add(pst, true);
+            Assert.Contains(store, Outlook.Connection.Instance.StoreList.Cast<RDOStore>());
+            Outlook.Connection.Instance.Remove(pst);
         }
 
         // The first available profile: the default one (even ForSydeNoOnly), else the first not

@@ -4,7 +4,8 @@
  * properties as <f n="name">value</f> (dates in UTC), <recipient Type Name Address/> and
  * <attachment FileName>base64</attachment>. A session logs on to a profile of ProfMan's folder and
  * opens its stores; AddPSTStore creates the file if needed and adds it to the profile. Changes are
- * written on Save, on adding a folder and when the store is removed or the session logs off.
+ * written on Save, on adding a folder and when the store is removed or the session logs off. A new
+ * mail joins its folder on its first Save; one never saved is dropped, as MAPI drops it.
  * GetMessageFromMsgFile reads a real .msg file through MsgReader.
  */
 using System;
@@ -254,8 +255,8 @@ namespace Redemption
         public RDOMail Add(string messageClass)
         {
             XElement element = new XElement("mail", new XAttribute("EntryID", Guid.NewGuid().ToString("N").ToUpper()));
-            folder.Element.Add(element);
             RDOMail mail = RDOMail.Of(folder.Store, element);
+            mail.NewIn = folder.Element;
             mail.Set("MessageClass", messageClass);
             mail.Set("CreationTime", DateTime.UtcNow);
             mail.Set("LastModificationTime", DateTime.UtcNow);
@@ -268,6 +269,8 @@ namespace Redemption
     {
         internal RDOPstStore StoreOf;
         internal XElement Element;
+        // The folder of a mail made by Items.Add and not yet saved.
+        internal XElement NewIn;
 
         /// <summary>
         /// Wraps a mail element; a contact comes as an RDOContactItem.
@@ -413,6 +416,8 @@ namespace Redemption
 
         public void Save()
         {
+            if (Element.Parent == null)
+                NewIn.Add(Element);
             StoreOf.Changed(true);
         }
     }

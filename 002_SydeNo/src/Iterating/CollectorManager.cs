@@ -5,7 +5,8 @@
  * more worker while Queue.Instance has items, and removes at most one finished worker after
  * merging its speed meter. Stop only asks workers to stop; on a later tick, once the list is
  * empty, the status becomes Stopped and AfterStopped fires. Worker message and error events are
- * passed on through the manager's own events.
+ * passed on through the manager's own events. The UI thread and the timer's pool thread both walk
+ * and change the list, so each walk or change holds the lock on the manager.
  */
 using System;
 using System.Collections.Generic;
@@ -162,7 +163,8 @@ namespace SydeNo.Iterating
                 return;
 
             BackgroundCollector collector = AssignAJob();
-            this.Add(collector);
+            lock (this)
+                this.Add(collector);
 
             // Only Ready or Running can reach this line, because CanRunAnotherCollector refuses
             // Stopping and Stopped.
@@ -208,6 +210,7 @@ namespace SydeNo.Iterating
         {
             // Workers stay in the list until CollectGarbage sees them Finished; meanwhile Stopping
             // keeps CanRunAnotherCollector from starting new ones.
+            lock (this)
             foreach (BackgroundCollector collector in this)
             {
                 collector.Stop();
@@ -255,6 +258,7 @@ namespace SydeNo.Iterating
             if (minus >= 0)
                 return;
 
+            lock (this)
             foreach (BackgroundCollector collector in this)
             {
                 collector.Stop();
@@ -266,7 +270,8 @@ namespace SydeNo.Iterating
 
         public void ClearAll()
         {
-            this.Clear();
+            lock (this)
+                this.Clear();
         }
 
         private void OnTimedEvent(object source, ElapsedEventArgs e)
@@ -293,6 +298,7 @@ namespace SydeNo.Iterating
                 AfterAllThreadStopped("Stopped. ");
             }
 
+            lock (this)
             foreach (BackgroundCollector thread in this)
             {
                 if (thread.Finished)
@@ -334,6 +340,7 @@ namespace SydeNo.Iterating
             // Throws away the totals merged in by CollectGarbage, so the figure covers live
             // workers only.
             this.CollectingSpeed = new Indicator();
+            lock (this)
             foreach (BackgroundCollector thread in this)
             {
                 this.CollectingSpeed.Merge(thread.Meter);

@@ -40,8 +40,13 @@ namespace SydeNo.Iterating
 			if (! this.IsInRightPath( path, theOriginalSource)  )
 				return ;
 
-			// this.CanCancel property checks whether user cancels this action. 
-			if (this.Backgrounder.CancellationPending ) return ; 
+			// this.CanCancel property checks whether user cancels this action. A job item stopped
+			// before its own message is saved is put back to waiting.
+			if (this.Backgrounder.CancellationPending )
+			{
+				if (theMessage.ID == CurrentJobItem.MessageID) { CurrentJobItem.CurrentStatus = Status.Waiting; CurrentJobItem.Save(); }
+				return ;
+			}
 
 			// save the message in here,, no matter this message is a Container or not
 			theMessage.Save();

@@ -97,9 +97,9 @@ namespace SydeNo.Messages
         {
         }
         /// <summary>
-        /// Lowercases the extension and rejects ".doc". Otherwise it accepts any extension found
-        /// anywhere inside the list string, so ".htm" matches both as its own entry and inside
-        /// ".html".
+        /// Lowercases the extension and rejects ".doc". Otherwise it accepts an extension that is a
+        /// whole entry of the list, so ".htm" matches its own entry, and neither an empty extension
+        /// nor ".ht" matches.
         /// </summary>
         public static bool IsTextFile(string theExtension)
         {
@@ -108,7 +108,7 @@ namespace SydeNo.Messages
             if (theExtension == ".doc")
                 return false;
             
-            if (SettingTextFileExtensionList.IndexOf(theExtension) >= 0)
+            if ((";" + SettingTextFileExtensionList + ";").IndexOf(";" + theExtension + ";") >= 0)
                 return true;
 
             return false;
@@ -124,9 +124,11 @@ namespace SydeNo.Messages
             // place the file inside that folder.
             string newFullName = SettingPastedTextFileLocation + Guid.NewGuid().ToString() +".txt";
             
-            StreamWriter writer = new StreamWriter(newFullName);
-            writer.Write(result);
-            writer.Close();
+            using (StreamWriter writer = new StreamWriter(newFullName))
+            {
+                writer.Write(result);
+                writer.Close();
+            }
             return newFullName;
         }
     }

@@ -262,7 +262,7 @@ namespace SydeNo.Messages
                 TimeAccess = f.LastAccessTime;
                 TimeCreated = f.CreationTime;
                 TimeModified = f.LastWriteTime;
-                FileSize = (int)f.Length;
+                FileSize = f.Length;
 
             }
             catch (System.Exception e)
@@ -319,10 +319,14 @@ namespace SydeNo.Messages
                     f = new System.IO.StreamWriter(theFulltextFileName);
                 else
                     f = new System.IO.StreamWriter(theFulltextFileName, false, theEncoding);
-                // Exceptions are caught below, so SaveFulltext never throws to its caller.
-                f.Write(this.FulltextString);
+                // Exceptions are caught below, so SaveFulltext never throws to its caller; the
+                // writer is closed either way.
+                using (f)
+                {
+                    f.Write(this.FulltextString);
 
-                f.Close();
+                    f.Close();
+                }
             }
             catch (System.Exception e)
             {
@@ -351,15 +355,16 @@ namespace SydeNo.Messages
             {
                 // The name is computed once from LogicalPath and cached. For example,
                 // "C:/mail/box.pst" becomes "C:\mail\box.pst", its parent "C:\mail\" is removed,
-                // and "box.pst" remains. If this throws, for instance on an empty path, the name
-                // stays empty and is tried again on the next read.
+                // and "box.pst" remains; a parent that is a root such as "C:\" already ends in the
+                // separator. If this throws, for instance on an empty path, the name stays empty and
+                // is tried again on the next read.
                 if (_NickName == "")
                 {
                     try
                     {
                         string logicalPath = LogicalPath.Replace("/", "\\");
                         string theParentPath = System.IO.Path.GetDirectoryName(logicalPath);
-                        _NickName = logicalPath.Replace(theParentPath.Replace("/", "\\") + "\\", "");
+                        _NickName = logicalPath.Replace(theParentPath.Replace("/", "\\").TrimEnd('\\') + "\\", "");
                     }
                     catch (System.Exception e)
                     {

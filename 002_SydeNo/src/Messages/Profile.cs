@@ -80,8 +80,11 @@ namespace SydeNo.Messages
         public override IEnumerator<MessageBase> GetEnumerator()
         {
             SydeNo.Outlook.Connection.Instance.Close(); //in case the profile is Open before
-            SydeNo.Outlook.Connection.Instance = new Outlook.Connection(this.ProfileName);
-            Redemption.RDOStores StoreList = SydeNo.Outlook.Connection.Instance.StoreList;
+            // The stores are read from this profile's own connection: Instance would put a
+            // default-profile connection in place of one that failed to log on.
+            Outlook.Connection connection = new Outlook.Connection(this.ProfileName);
+            SydeNo.Outlook.Connection.Instance = connection;
+            Redemption.RDOStores StoreList = connection.StoreList;
 
             foreach (object o in StoreList)
             {

@@ -97,7 +97,7 @@ namespace SydeNo.Outlook
         }
         /// <summary>
         /// Creates the profile if needed, creates an RDO session from its ProgID and logs on with
-        /// it. On any failure the session field stays as it was and the error is logged.
+        /// it. On any failure the session field is left null and the error is logged.
         /// </summary>
         void Login(string theProfileName)
         {
@@ -119,8 +119,10 @@ namespace SydeNo.Outlook
             catch (Exception Exx)
             {
                 // Both the ProgID lookup and the logon end up here when they fail, so a missing
-                // Redemption registration also shows up only as this log line.
+                // Redemption registration also shows up only as this log line. A session that did
+                // not log on is dropped, so Instance tries again.
                 Log.Add(Exx, "Can not login Profile: " + theProfileName);
+                CurrentSession = null;
                 
             }
         }
@@ -139,10 +141,12 @@ namespace SydeNo.Outlook
                 foreach (RDOStore store  in CurrentSession.Stores)
                 {
                     // Remove(object) is used here rather than the path overload, so PSTFileList
-                    // keeps its entries for these stores.
+                    // is emptied below instead.
                     if (store.Name == this.StoreName)
                         this.Remove(store);
                 }
+                // A later Add then attaches its file again instead of returning a detached store.
+                PSTFileList.Clear();
             }
             catch (Exception Exx)
             {

@@ -25,11 +25,14 @@ namespace SydeNo.Outlook
         public static void DisplayFolder(ref System.Windows.Forms.TreeView tree, string ProfileName)
         {
             Connection.Instance.Close();
-            Connection.Instance = new Connection(ProfileName);
+            Connection connection = new Connection(ProfileName);
+            Connection.Instance = connection;
             TreeNode profileNode = new TreeNode(ProfileName);
             profileNode.Tag = @"OutlookProfile://" + ProfileName;
             tree.Nodes.Add(profileNode);
-            RDOStores list = Connection.Instance.StoreList;
+            // Read from this profile's own connection: Instance would put a default-profile
+            // connection in place of one that failed to log on.
+            RDOStores list = connection.StoreList;
             // Redemption collections are indexed from 1, which is why the loop runs from 1 to
             // Count.
             for (int storeOffset = 1; storeOffset <= list.Count; storeOffset++)

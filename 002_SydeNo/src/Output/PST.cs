@@ -151,12 +151,13 @@ namespace SydeNo.Output
         /// <summary>
         /// Creates a new note in destinationFolder, copies the source into it and carries over
         /// selected properties. Each property copy has its own try block, so one failure does not
-        /// stop the rest. It returns the source's EntryID.
+        /// stop the rest; a failed copy of the source ends it with the exception. It returns the
+        /// source's EntryID.
         /// </summary>
         string SaveMessageToPSTFolder(RDOMail source, RDOFolder destinationFolder)
         {
-            // The item is added before the copy, so a failed CopyTo still leaves a new item in the
-            // folder.
+            // The item is added before the copy; a failed CopyTo is thrown on to Export, so the new
+            // item is never saved.
             RDOMail newMessage = destinationFolder.Items.Add("IPM.Note");
             try
             {
@@ -165,6 +166,7 @@ namespace SydeNo.Output
             catch (Exception Exx)
             {
                 Log.Add(Exx);
+                throw;
             }
             newMessage.Sent = source.Sent;
 
@@ -227,8 +229,7 @@ namespace SydeNo.Output
 
             newMessage.UnRead = source.UnRead;
 
-            if (!source.UnRead)
-                newMessage.Save();
+            newMessage.Save();
             
             string finalEntryID = source.EntryID;
             newMessage = null;

@@ -55,8 +55,9 @@ namespace SydeNo.Output
                 folder = folder.Replace("/", @"\");
 
                 string root = System.IO.Path.GetPathRoot(oneMessage.SourcePath);
-                if (root != "") folder = folder.Replace(root, "");
-                // A root such as "/" was already turned into a backslash above.
+                if (root.TrimStart('\\', '/') != "") folder = folder.Replace(root, "");
+                // A root that is only a separator, such as "/" or "\", is left to this trim, as
+                // replacing it would remove every separator.
                 folder = folder.TrimStart('\\');
                 folder = System.IO.Path.Combine(this.Path, folder);
                 if (!IsUnderPath(folder))
@@ -70,11 +71,10 @@ namespace SydeNo.Output
             }
             catch (System.Exception e)
             {
+                // Thrown on, so Export records the real cause on the message.
                 Log.Add(e);
+                throw;
             }
-            // An empty result makes Export build "\name.txt", which is rooted at the current drive
-            // rather than inside Path.
-            return "";
         }
 
         private bool IsUnderPath(string target)
