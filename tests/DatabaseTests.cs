@@ -103,6 +103,41 @@ namespace SydeNo.Tests
             Assert.Equal(0, Scalar("SELECT COUNT(ID) FROM MESSAGE"));
         }
 
+        // L7: a shared connection that failed to open is opened on its next use, once the
+        // Access file's folder is there or the server named is one that answers.
+        [Fact]
+        public void SharedConnectionOpensAfterAFailedOpen()
+        {
+            string dir = Path.Combine(NewDir(), "later");
+            ConnectionBase.SettingCurrentDatabaseType = DatabaseType.Access;
+            ConnectionBase.SettingDatabaseConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Path.Combine(dir, "project.mdb");
+            AccessConnection.CurrentInstance = null;
+            Assert.Null(ConnectionBase.Instance.ExecuteScalar("SELECT COUNT(ID) FROM RELATIONCATEGORY"));
+            Directory.CreateDirectory(dir);
+            Assert.Equal(1, Scalar("SELECT COUNT(ID) FROM RELATIONCATEGORY WHERE ID=1"));
+
+            UseSqlServer();
+            ConnectionBase.SettingDatabaseConnectionString = "Server=dbhost.example.com;Database=MCODevelopment;User=sa;Password=pw";
+            Assert.Null(ConnectionBase.Instance.ExecuteScalar("SELECT COUNT(ID) FROM RELATIONCATEGORY"));
+            ConnectionBase.SettingDatabaseConnectionString = LocalServer;
+            Assert.Equal(1, Scalar("SELECT COUNT(ID) FROM RELATIONCATEGORY WHERE ID=1"));
+        }
+
+        // L7: a mail's row holds its categories in CATEGORIES only, on both back ends.
+        [Fact]
+        public void MailRowKeepsCategoriesOutOfContacts()
+        {
+            foreach (Action use in new Action[] { () => UseAccess(), UseSqlServer })
+            {
+                use();
+                SydeNo.Messages.Standard mail = new SydeNo.Messages.Standard();
+                mail.Categories = "Red";
+                SydeNo.Database.Message.Create().Save(mail);
+                Assert.Equal("Red", ConnectionBase.Instance.ExecuteScalar("SELECT CATEGORIES FROM EMAIL"));
+                Assert.Equal("", ConnectionBase.Instance.ExecuteScalar("SELECT CONTACTS FROM EMAIL"));
+            }
+        }
+
         // L7: on localhost Initialize creates the database, jobs get their identity, Delete drops it.
         [Fact]
         public void SqlServerInitializeCreateExistsDelete()
@@ -215,6 +250,17 @@ namespace SydeNo.Tests
             SydeNo.Database.Queue.Reset();
             Assert.Equal(1, queue.Count);
             Assert.Equal(1, SydeNo.Database.Queue.CountBy("Waiting"));
+        }
+
+        // A message queued in two jobs: each job finds only its own item for it.
+        [Fact]
+        public void JobItemFoundOnlyInItsJob()
+        {
+            UseAccess();
+            JobItem item = new JobItem { JobID = 2, MessageID = 7, CurrentStatus = Status.Waiting };
+            item.Save();
+            Assert.Equal(0, SydeNo.Database.Job.Create().ExistJobItem(1, 7));
+            Assert.Equal(item.ID, SydeNo.Database.Job.Create().ExistJobItem(2, 7));
         }
 
         // ExecuteScript runs each batch between GO lines; a failing batch is reported and the rest

@@ -281,6 +281,11 @@ namespace SydeNo.Tests
             Assert.Equal(3, SydeNo.Database.EMailGroup.GetEmailListBy("All").Rows.Count);
             Group.Deduplicate("All");
             Assert.Equal(2, SydeNo.Database.EMailGroup.GetEmailListBy("All").Rows.Count);
+            // A name whose backup name passes 100 characters keeps its addresses too.
+            string longName = new string('g', 60);
+            Group.Copy("All", longName);
+            Group.Deduplicate(longName);
+            Assert.Equal(2, Group.GetBy(longName).Count);
             Group.Delete("Two");
             Assert.DoesNotContain("Two", Column(Group.List()));
         }
@@ -302,6 +307,18 @@ namespace SydeNo.Tests
             Assert.Equal("E-mail Address,LOCATION", File.ReadAllLines(located)[0]);
             Assert.EndsWith(",list.txt", File.ReadAllLines(located)[1].Replace(dir + Path.DirectorySeparatorChar, ""));
             Assert.Equal(3, File.ReadAllLines(top).Length);
+            // A value holding the separator is quoted; a tab-separated row keeps its empty first
+            // and last fields.
+            DataTable table = new DataTable();
+            table.Columns.Add("A");
+            table.Columns.Add("B");
+            table.Columns.Add("C");
+            table.Rows.Add("", "Smith, Ann", "");
+            string comma = Path.Combine(dir, "comma.csv"), tab = Path.Combine(dir, "tab.txt");
+            SydeNo.Database.CSV.Base.DataTable2CSV(table, comma, ",");
+            SydeNo.Database.CSV.Base.DataTable2CSV(table, tab, "\t");
+            Assert.Equal(",\"Smith, Ann\",", File.ReadAllLines(comma)[1]);
+            Assert.Equal("\tSmith, Ann\t", File.ReadAllLines(tab)[1]);
             string one = Path.Combine(dir, "one.csv");
             Assert.EndsWith(". It is trial version, only first 3 email address can be exported", Group.Export("Default", one));
             Assert.Equal(new[] { "ADDRESS", "a1@x.test", "a2@x.test", "a3@x.test" }, File.ReadAllLines(one));

@@ -66,9 +66,10 @@ namespace Dashboard
 
                 one.Check();
 
-                // Status false counts as a failed item.
+                // Status false counts as a failed item. The version check's outcome is recorded.
                 if (!one.Status)
                     FailItemNumber++;
+                if (one is LatestVersion) SettingSelfCheckResult = one.Status;
                 DisplayStatus( one.ToString(), one.Status );
                 
             }
@@ -121,8 +122,8 @@ namespace Dashboard
             return false;
         }
         /// <summary>
-        /// Replaces the list with only the version check. It records the item's Status and the
-        /// current time as soon as the item is built, before Check runs it.
+        /// Replaces the list with only the version check. It records the current time as soon as
+        /// the item is built; Check records the item's Status once it has run.
         /// </summary>
         public void LoadVersion()
         {
@@ -151,7 +152,7 @@ namespace Dashboard
             
 
             // The version check is added only when IsTimeToCheckVersion allows it, and when added
-            // it refreshes the stored result and time.
+            // it refreshes the stored time; Check stores its result.
             if (IsTimeToCheckVersion())
             {
                 LatestVersion latestversion = new LatestVersion();

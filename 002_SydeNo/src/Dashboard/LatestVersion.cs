@@ -53,16 +53,21 @@ namespace Dashboard
             try
             {
                 string filename = SydeNo.Messages.Cache.TempFileName() + @" latestversion.txt";
-                WebClient client = new WebClient();
-                string NowVersion = "SydeNo Version: " + GetVersionNumber();
-                client.Headers.Add("user-agent", NowVersion);
-                client.DownloadFile(SettingLinkforLatestVersion, filename);
+                using (WebClient client = new WebClient())
+                {
+                    string NowVersion = "SydeNo Version: " + GetVersionNumber();
+                    client.Headers.Add("user-agent", NowVersion);
+                    client.DownloadFile(SettingLinkforLatestVersion, filename);
+                }
 
-                StreamReader sr = new StreamReader(filename);
-                string oneLine = sr.ReadToEnd();
+                using (StreamReader sr = new StreamReader(filename))
+                {
+                    string oneLine = sr.ReadToEnd();
 
-                GetLatestVersion(oneLine);
-                sr.Close();
+                    GetLatestVersion(oneLine);
+                    sr.Close();
+                }
+                File.Delete(filename);
                 if (CurrentVersion < LatestVersionNumber)
                 {
                     Result = String.Format("New version is availble at {0}. The latest version is {1}, runnning version is: {2}",

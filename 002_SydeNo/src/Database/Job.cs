@@ -181,7 +181,7 @@ namespace SydeNo.Database
 		{			
 			try
 			{
-				string sql = "SELECT ID FROM JOBITEMS WHERE MESSAGEID=" + messageid.ToString();
+				string sql = "SELECT ID FROM JOBITEMS WHERE MESSAGEID=" + messageid.ToString() + " AND JOBID=" + jobid.ToString();
 				object o = ConnectionBase.Instance.ExecuteScalar(sql);
 				if (o == null) return 0;
 				return long.Parse(o.ToString());			

@@ -22,7 +22,9 @@ namespace SydeNo.Database
         }
         public static void Delete(string theLogicalPtah)
         {
-            // Quotes are doubled and null becomes an empty path.
+            // Quotes are doubled and null becomes an empty path. Relation rows go first, as in
+            // Clear.
+            ConnectionBase.Instance.Execute("DELETE FROM MESSAGERELATION WHERE MESSAGEID IN (SELECT ID FROM MESSAGE WHERE LOGICALPATH='" + (theLogicalPtah ?? "").Replace("'", "''") + "')");
             ConnectionBase.Instance.Execute("DELETE FROM MESSAGE WHERE LOGICALPATH='" + (theLogicalPtah ?? "").Replace("'", "''") + "'");
         }
         public static void Delete(long id)

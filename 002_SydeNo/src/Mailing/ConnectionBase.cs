@@ -15,11 +15,11 @@ namespace SydeNo.Mailing
             for (int index = 0; index < AllSettings.Length; index++)
             {
                 string  oneString = AllSettings[index];
-                string[] oneSeciton = oneString.Split(ValueSign.ToCharArray());
+                string[] oneSeciton = oneString.Split(ValueSign.ToCharArray(), 2);
 
                 if (oneSeciton.Length != 2)
                 {
-                    break;
+                    continue;
                 }
 
                 if (oneSeciton[0].ToLower().Trim() == SectionName )
@@ -62,7 +62,7 @@ namespace SydeNo.Mailing
                 foreach ( FieldInfo one in fields)
                 {
                     if (!one.IsPublic) continue;
-                    result += (result != "" ? SectionSign : "") +one.Name + ValueSign + one.GetValue(this).ToString();
+                    result += (result != "" ? SectionSign : "") +one.Name + ValueSign + one.GetValue(this);
                 }
             }
             catch (Exception ex)

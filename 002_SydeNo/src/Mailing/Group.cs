@@ -77,6 +77,8 @@ namespace SydeNo.Mailing
         public static void Deduplicate(string theSource)
         {
             string messyname = "Backup of " + theSource + Guid.NewGuid().ToString();
+            // Create keeps the last 100 characters of a name; the backup is looked up by that one.
+            if (messyname.Length > 100) messyname = messyname.Substring(messyname.Length - 100, 100);
             Copy(theSource, messyname);
             Delete(theSource);
             ReName(messyname,theSource);
@@ -193,6 +195,7 @@ namespace SydeNo.Mailing
 
             foreach (string one in bbbList)
             {
+                if (aaaList.Contains(one)) continue;
                 Group.CopyInto(one, target);
             }
         }

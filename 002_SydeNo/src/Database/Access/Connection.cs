@@ -34,8 +34,9 @@ namespace SydeNo.Database.Access
 					{
 						Connection NewInstance = new Connection();
 						NewInstance.Create();
-						_Connection = new OleDbConnection (NewInstance.ConnectionString);
-						_Connection.Open();
+						OleDbConnection connection = new OleDbConnection (NewInstance.ConnectionString);
+						connection.Open();
+						_Connection = connection;
 					}
 					catch (Exception ex)
 					{
@@ -95,10 +96,11 @@ namespace SydeNo.Database.Access
 			// Create a new exclusive connection and open it.
 			Connection AccessInstance = new Connection();
 
-			CurrentInstance = new
+			OleDbConnection exclusive = new
 				OleDbConnection(AccessInstance.ConnectionString + ";Mode=Share Exclusive;");
 
-			CurrentInstance.Open();
+			exclusive.Open();
+			CurrentInstance = exclusive;
 
 			// Change the password
 			ConnectionBase.Instance.Execute("ALTER DATABASE PASSWORD [" + theNewPassword + "] [" + theOldPassword + "]");
@@ -202,10 +204,10 @@ namespace SydeNo.Database.Access
 				cmd.CommandType = CommandType.Text;
 				foreach (string one in SqlArray)
 				{
-					// Empty pieces, such as the one before a leading GO, are skipped. A failing
-					// piece is logged and appended to the returned text as its message and SQL,
-					// and the later pieces still run.
-					if (one.Length >0){
+					// Empty or blank pieces, such as the one before a leading GO or after a last GO,
+					// are skipped. A failing piece is logged and appended to the returned text as
+					// its message and SQL, and the later pieces still run.
+					if (one.Trim().Length >0){
 						cmd.CommandText = one;
 						try
 						{
@@ -329,11 +331,13 @@ namespace SydeNo.Database.Access
 				{
 					// using adapter will open a new connection every time
 					DataTable Result=new DataTable("QueryResult");
-					OleDbConnection Conn = new OleDbConnection(ConnectionString);
-					Conn.Open();
-					OleDbDataAdapter Da=new OleDbDataAdapter(Sql,Conn);
-					Da.Fill(Result);
-					Conn.Close();
+					using (OleDbConnection Conn = new OleDbConnection(ConnectionString))
+					{
+						Conn.Open();
+						OleDbDataAdapter Da=new OleDbDataAdapter(Sql,Conn);
+						Da.Fill(Result);
+						Conn.Close();
+					}
 				}
 				catch(System.Exception)
 				{

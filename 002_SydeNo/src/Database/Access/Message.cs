@@ -63,7 +63,7 @@ namespace SydeNo.Database.Access
             try
             {
                 OleDbCommand Command = new OleDbCommand(SQL, Connection.CurrentInstance);
-                Command.Parameters.Add("@theLogicalPath", OleDbType.VarChar).Value = theLogicalPath;
+                Command.Parameters.Add("@theLogicalPath", OleDbType.VarWChar).Value = theLogicalPath;
                 object RS = Command.ExecuteScalar();
                 // ExecuteScalar gives null when no row matches, and that case falls through to the
                 // 0 return.
@@ -132,7 +132,8 @@ values
                 Command.Parameters.Add("@BCC", OleDbType.VarWChar).Value = item.BCC;
                 Command.Parameters.Add("@MESSAGECLASS", OleDbType.VarWChar).Value = item.MessageClass;
                 Command.Parameters.Add("@CATEGORIES", OleDbType.VarWChar).Value = item.Categories;
-                Command.Parameters.Add("@CONTACTS", OleDbType.VarWChar).Value = item.Categories;
+                // A mail item carries no contacts, so CONTACTS stays empty.
+                Command.Parameters.Add("@CONTACTS", OleDbType.VarWChar).Value = "";
                 Command.Parameters.Add("@TIMECREATED", OleDbType.Date).Value = item.TimeCreated;
                 Command.Parameters.Add("@TIMELASTMODIFIED", OleDbType.Date).Value = item.TimeModified;
                 Command.Parameters.Add("@TIMERECEIVED", OleDbType.Date).Value = item.TimeReceived;

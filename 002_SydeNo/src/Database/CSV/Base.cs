@@ -1,6 +1,7 @@
 /*
  * Writes a DataTable to a text file as one header line of column names, then one line per row,
- * with values joined by the given separator. Without a valid license only three data rows are
+ * with values joined by the given separator; a value holding the separator, a quote or a line
+ * break is quoted, its quotes doubled. Without a valid license only three data rows are
  * written; errors are logged instead of thrown, and the file is always closed.
  */
 using System;
@@ -51,10 +52,13 @@ namespace SydeNo.Database.CSV
                     {
                         // Each value is converted with ToString and trimmed, so DBNull becomes an
                         // empty field.
-                        builder.Append(sep).Append(row[col.ColumnName].ToString().Trim());
+                        string value = row[col.ColumnName].ToString().Trim();
+                        if (value.IndexOf(sepChar) >= 0 || value.IndexOfAny("\"\r\n".ToCharArray()) >= 0)
+                            value = "\"" + value.Replace("\"", "\"\"") + "\"";
+                        builder.Append(sep).Append(value);
                         sep = sepChar;
                     }
-                    writer.WriteLine(builder.ToString().Trim());
+                    writer.WriteLine(builder.ToString());
                     counter ++;
                     // The check comes after the write, so exactly max_row lines are written before
                     // the loop stops.

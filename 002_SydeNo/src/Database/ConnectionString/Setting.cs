@@ -153,6 +153,7 @@ namespace SydeNo.Database.ConnectionString
 			{
 				OleDbConnection conn = new OleDbConnection(this.ToString());
 				conn.Open();
+				conn.Close();
 				return ""; 
 			}
 			catch (Exception ex)

@@ -34,8 +34,9 @@ namespace SydeNo.Database.SQLServer
                         if (!conn.DoesTableExist("EMAIL"))
                             conn.Create();
 
-                        _Connection = new SqlConnection(conn.ConnectionString);
-                        _Connection.Open();
+                        SqlConnection connection = new SqlConnection(conn.ConnectionString);
+                        connection.Open();
+                        _Connection = connection;
                     }
                     catch (Exception ex)
                     {
@@ -170,7 +171,8 @@ namespace SydeNo.Database.SQLServer
             }
             finally
             {
-                conn.Close();
+                if (conn != null)
+                    conn.Close();
             }
 
             return errorMsg;
@@ -187,11 +189,13 @@ namespace SydeNo.Database.SQLServer
                 try
                 {
                     DataTable tmp = new DataTable("QueryResult");
-                    SqlConnection conn = new SqlConnection(this.ConnectionString);
-                    conn.Open();
-                    SqlDataAdapter da = new SqlDataAdapter(sSQLCommand, conn);
-                    da.Fill(tmp);
-                    conn.Close();
+                    using (SqlConnection conn = new SqlConnection(this.ConnectionString))
+                    {
+                        conn.Open();
+                        SqlDataAdapter da = new SqlDataAdapter(sSQLCommand, conn);
+                        da.Fill(tmp);
+                        conn.Close();
+                    }
                     // A successful query counts as the table existing, even when the table is
                     // empty.
                     return true;

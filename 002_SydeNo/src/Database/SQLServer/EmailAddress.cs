@@ -40,9 +40,9 @@ namespace SydeNo.Database.SQLServer
         /// </summary>
         public override void Save(SydeNo.Mailing.EmailAddress anAddress)
         {
+            string cmdString = "Insert into EmailList ([GROUPID],[ADDRESS],[TIMEFOUND]) values (@GROUPID,@ADDRESS,@TIMEFOUND)";
             try
             {
-                string cmdString = "Insert into EmailList ([GROUPID],[ADDRESS],[TIMEFOUND]) values (@GROUPID,@ADDRESS,@TIMEFOUND)";
                 System.Data.SqlClient.SqlCommand command = new System.Data.SqlClient.SqlCommand(cmdString, SQLServer.Connection.CurrentInstance);
                 command.Parameters.Add("@GROUPID", System.Data.SqlDbType.BigInt).Value = anAddress.CurrentGroup.ID;
                 command.Parameters.Add("@ADDRESS", System.Data.SqlDbType.NVarChar).Value = anAddress.Address;
@@ -51,7 +51,7 @@ namespace SydeNo.Database.SQLServer
             }
             catch (Exception e)
             {
-                Log.Add(SQLSave, e);
+                Log.Add(cmdString, e);
             }
         }
         /// <summary>

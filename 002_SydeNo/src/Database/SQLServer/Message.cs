@@ -28,7 +28,7 @@ SELECT @@IDENTITY
                 var theCommand = new SqlCommand(strSQL, Connection.CurrentInstance);
 
                 theCommand.Parameters.Add("@TYPE", SqlDbType.Int).Value = oneItem.FileTypeID;
-                theCommand.Parameters.Add("@LOGICALPATH", SqlDbType.VarChar).Value = oneItem.LogicalPath;
+                theCommand.Parameters.Add("@LOGICALPATH", SqlDbType.NVarChar).Value = oneItem.LogicalPath;
                 theCommand.Parameters.Add("@HASH", SqlDbType.VarChar).Value = oneItem.HashCode;
                 theCommand.Parameters.Add("@STATUS", SqlDbType.VarChar).Value = oneItem.Status;
                 // Dates pass through Connection.TransferMaxAndMinDate before they are bound, here
@@ -87,7 +87,8 @@ SELECT @@IDENTITY
                 theCommand.Parameters.Add("@BCC", SqlDbType.NVarChar).Value = item.BCC;
                 theCommand.Parameters.Add("@MESSAGECLASS", SqlDbType.NVarChar).Value = item.MessageClass;
                 theCommand.Parameters.Add("@CATEGORIES", SqlDbType.NVarChar).Value = item.Categories;
-                theCommand.Parameters.Add("@CONTACTS", SqlDbType.NVarChar).Value = item.Categories;
+                // A mail item carries no contacts, so CONTACTS stays empty.
+                theCommand.Parameters.Add("@CONTACTS", SqlDbType.NVarChar).Value = "";
 
                 // The four mail dates are bound directly without TransferMaxAndMinDate, so they
                 // must already fit the SQL Server datetime range.
