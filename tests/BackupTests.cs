@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using MsgKit;
 using SydeNo.Iterating;
@@ -114,6 +115,35 @@ namespace SydeNo.Tests
                 Assert.Equal(CollectorManager.ManagerStatus.Stopping, CollectorManager.Instance.Status);
             }
             Assert.Contains("Trial version only 100 messages", File.ReadAllText(Path.Combine(Output, "User.log")));
+        }
+
+        // P10: the 101st mail met on a worker thread, as the copier meets it, gives the Run and
+        // Stop buttons back on the form's own thread.
+        [Fact]
+        public void TrialCapOnWorkerThreadResetsTheToolButtons()
+        {
+            Start();
+            MessageBase mail = MessageBase.Create(MakeMsg(dir, "cap.msg", "Cap"));
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                using (Main main = new Main())
+                {
+                    main.Show();
+                    Fresh.Get<Output.PST>(main, "PSToutputer").MessageCount = 100;
+                    ToolStripButton run = Fresh.Get<ToolStripButton>(main, "toolStripButtonRun");
+                    ToolStripButton stop = Fresh.Get<ToolStripButton>(main, "toolStripButtonStop");
+                    run.Enabled = false;
+                    stop.Enabled = true;
+                    Thread worker = new Thread(() => Fresh.Call(main, "Process", mail));
+                    worker.Start();
+                    while (worker.IsAlive) Fresh.Pump(50);
+                    Assert.Equal(CollectorManager.ManagerStatus.Stopping, CollectorManager.Instance.Status);
+                    Assert.True(run.Enabled);
+                    Assert.False(stop.Enabled);
+                }
+            }
+            finally { Control.CheckForIllegalCrossThreadCalls = false; }
         }
 
         // P4: EmailSafe.exe source target /Backup returns only after the PST holds every mail.

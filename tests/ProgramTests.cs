@@ -192,6 +192,27 @@ namespace SydeNo.Tests
             Assert.Equal(new[] { "Mail in Projects" }, MailsIn(Directory.GetFiles(Output, "Backup *.pst").Single()).Select(m => m.Subject));
         }
 
+        // P6, P7: a folder dialog cancelled on the folder chosen before, and the profile dialog
+        // cancelled, queue nothing and start no run, though the job has an item waiting.
+        [Fact]
+        public void CancelledAddFolderOrProfileStartsNoRun()
+        {
+            Start();
+            File.WriteAllText(Path.Combine(dir, "note.txt"), "waiting");
+            Queue.Instance.EnQueueFileOrDirctory(Path.Combine(dir, "note.txt"));
+            using (Main main = new Main())
+            {
+                main.Init();
+                Get<FolderBrowserDialog>(main, "folderBrowserDialog").SelectedPath = dir;
+                using (OnOpen<Form>(form => form.Controls.OfType<Button>().Single(b => b.Text == "Cancel").PerformClick()))
+                    Call(main, "toolStripButtonAddFolder_Click", null, EventArgs.Empty);
+                using (OnOpen<FormOutlookProfile>(form => Get<Button>(form, "buttonCancel").PerformClick()))
+                    Call(main, "addOutlookProfileToolStripMenuItem_Click", null, EventArgs.Empty);
+                Assert.Equal(CollectorManager.ManagerStatus.Ready, CollectorManager.Instance.Status);
+                Assert.Equal(1, Queue.Instance.Count);
+            }
+        }
+
         // P8: ClickOnce says so when there is no profile; with one it asks Unique only and backs
         // the profile up into "Backup <profile> <time>.pst" in the source's folders.
         [Fact]

@@ -8,8 +8,8 @@ namespace SydeNo
     public partial class FormOutlookProfile : Form
     {
         /// <summary>
-        /// Static so the caller can read the choice after the dialog closes. Cancel sets it to
-        /// empty, and OK copies the selected path.
+        /// Static so the caller can read the choice after the dialog closes. Each opening sets it
+        /// to empty, and only OK copies the selected path.
         /// </summary>
         public static string SelectedProfile = "";
 
@@ -20,6 +20,7 @@ namespace SydeNo
 
         private void FormOutlookProfile_Load(object sender, EventArgs e)
         {
+            FormOutlookProfile.SelectedProfile = "";
             listBoxProfile.DataSource = Profile.ProfileList();
             // With no profiles the OK button stays disabled. Otherwise the first profile's folders
             // load at once, so the path box starts on a real profile.
@@ -46,7 +47,7 @@ namespace SydeNo
 
         private void listBoxProfile_DoubleClick(object sender, EventArgs e)
         {
-            buttonOK_Click(sender, e);
+            if (buttonOK.Enabled) buttonOK_Click(sender, e);
         }
 
         private void listBoxProfile_Click(object sender, EventArgs e)

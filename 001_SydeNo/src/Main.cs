@@ -215,7 +215,12 @@ namespace SydeNo
                     if (IsOverLimit())
                     {
                         theManager_AfterGotOneError(String.Format("Trial version only {0} messages avaiable for backup", MaxiumMessageNumberForTrial));
-                        Stop();
+                        // Process runs on a worker thread; Stop sets the tool buttons, so it runs on
+                        // the form's thread.
+                        if (this.InvokeRequired)
+                            this.Invoke(new MethodInvoker(Stop));
+                        else
+                            Stop();
                         return;
                     }
                     
@@ -331,8 +336,8 @@ namespace SydeNo
         }
         private void toolStripButtonAddFolder_Click(object sender, EventArgs e)
         {
-            folderBrowserDialog.ShowDialog();
-            AddSource(folderBrowserDialog.SelectedPath);
+            if (folderBrowserDialog.ShowDialog() == DialogResult.OK)
+                AddSource(folderBrowserDialog.SelectedPath);
         }
         private void dataGridViewSource_DragDrop(object sender, DragEventArgs e)
         {
@@ -349,9 +354,8 @@ namespace SydeNo
         }
         private void dataGridViewSource_DragEnter(object sender, DragEventArgs e)
         {
-            // Every drag is accepted as a copy, whatever its data. DragDrop then assumes a file
-            // list.
-            e.Effect = DragDropEffects.Copy;
+            // Only a file list is accepted, as a copy: DragDrop reads one.
+            e.Effect = e.Data.GetDataPresent(DataFormats.FileDrop) ? DragDropEffects.Copy : DragDropEffects.None;
         }
         private void webSiteToolStripMenuItem_Click(object sender, EventArgs e)
         {
@@ -548,6 +552,7 @@ namespace SydeNo
             FormOutlookProfile frm = new FormOutlookProfile();
             frm.ShowDialog();
             String name = FormOutlookProfile.SelectedProfile;
+            if (name == "") return;
                 Queue.Instance.EnQueueProfile(name);
                 Start("");
                 DisplayJobs();
@@ -836,7 +841,7 @@ namespace SydeNo
                 //Refresh output tree's items
                 DisplayTree(Setting.PathOutput);
             }
-            catch { }
+            catch (Exception e) { Log.Add(e); }
 
             this.Cursor = Cursors.Default;
 

@@ -54,9 +54,11 @@ namespace SydeNo
                     if (IsOpenPST(args))
                     {
                         StringBuilder shortPath = new StringBuilder(255);
-                        // Expands the path in args[0] into a buffer of 255 characters. The result,
-                        // not the raw argument, is used from here on.
-                        GetLongPathName(args[0], shortPath, shortPath.Capacity);
+                        // Expands the path in args[0] into a buffer of 255 characters. The result is
+                        // used from here on; a path that does not exist or does not fit leaves the
+                        // buffer empty, and then the argument is used as given.
+                        if (GetLongPathName(args[0], shortPath, shortPath.Capacity) == 0 || shortPath.Length == 0)
+                            shortPath.Append(args[0]);
                         MessageExplorer.DefaultFolder = shortPath.ToString();
                         MessageExplorer messageExplorer = new MessageExplorer();
                         messageExplorer.Display(shortPath.ToString());
@@ -68,7 +70,8 @@ namespace SydeNo
                     if (IsArchive(args))
                     {
                         StringBuilder shortPath = new StringBuilder(255);
-                        GetLongPathName(args[0], shortPath, shortPath.Capacity);
+                        if (GetLongPathName(args[0], shortPath, shortPath.Capacity) == 0 || shortPath.Length == 0)
+                            shortPath.Append(args[0]);
                         Queue.Instance.EnQueueProfile(shortPath.ToString());
                         Main main = new Main();
                         main.Init();
@@ -95,8 +98,9 @@ namespace SydeNo
             }
             catch (Exception e)
             {
-                // Uncaught exceptions are logged, and the process still returns 0.
+                // Uncaught exceptions are logged, and the process returns 1.
                 Log.Add("Top level exception", e);
+                return 1;
             }
             return 0;
         }
