@@ -82,9 +82,7 @@ namespace SydeNo.Database.SQLServer
                 sqlCommand.Connection = CurrentInstance;
                 sqlCommand.CommandType = CommandType.Text;
                 sqlCommand.CommandText = theSQL;
-                object value = sqlCommand.ExecuteScalar();
-
-                return value;
+                return sqlCommand.ExecuteScalar();
             }
             catch (Exception ex)
             {

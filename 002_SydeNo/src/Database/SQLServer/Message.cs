@@ -204,7 +204,7 @@ Insert into [FOLDER] ( [MESSAGEID],[TIMECREATED] ) values  ( @MESSAGEID,@TIMECRE
                 theCommand.Parameters.Add("@HASH", SqlDbType.VarChar).Value = oneItem.HashCode;
                 theCommand.Parameters.Add("@LASTACCESSTIME", SqlDbType.DateTime).Value = Connection.TransferMaxAndMinDate(oneItem.TimeLastCheck);
 
-                var theResult = theCommand.ExecuteNonQuery();
+                theCommand.ExecuteNonQuery();
             }
             catch (Exception e)
             {
