@@ -88,8 +88,7 @@ namespace Dashboard
         /// </summary>
         public override string ToString()
         {
-            string Result = string.Format("Found error(s), {0} of {1}", FailItemNumber, this.List.Count);
-            return Result;
+            return string.Format("Found error(s), {0} of {1}", FailItemNumber, this.List.Count);
         }
 
         public delegate void CheckMessageHandler(string theMessage, bool IsGoodNews);
