@@ -267,10 +267,8 @@ WHERE EMAILGROUP.NAME ='Default')";
                 DataSet cnt = ConnectionBase.Instance.Query("SELECT COUNT(EMAIL) FROM (select DISTINCT EMAIL from emailaddress) AS UELIST");
                 return int.Parse(cnt.Tables[0].Rows[0][0].ToString());
             }
-            catch (Exception sendmail)
+            catch (Exception)
             {
-                string t = sendmail.Message;
-
                 return 0;
             }
         }
