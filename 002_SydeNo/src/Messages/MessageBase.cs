@@ -17,7 +17,7 @@ namespace SydeNo.Messages
     public class MessageBase : IEnumerable<MessageBase>
     {
         public delegate void FoundError(string theErrorMessage);
-        FoundError o;
+        FoundError afterFoundError;
         public event FoundError AfterFoundError
         {
             add
@@ -26,7 +26,7 @@ namespace SydeNo.Messages
                 // threads does not lose any of them; the same holds for AfterMetOneMessage.
                 lock (this)
                 {
-                    o += value;
+                    afterFoundError += value;
                 }
             }
 
@@ -34,7 +34,7 @@ namespace SydeNo.Messages
             {
                 lock (this)
                 {
-                    o -= value;
+                    afterFoundError -= value;
                 }
             }
         }
@@ -42,27 +42,27 @@ namespace SydeNo.Messages
         protected void AfterFoundOneError(string theErrorMessage)
         {
             // Raising the event with no subscribers does nothing.
-            if (o == null) return;
-            o(theErrorMessage);
+            if (afterFoundError == null) return;
+            afterFoundError(theErrorMessage);
 
         }
 
         public delegate void MetOneMessage(MessageBase oneMessage);
-        MetOneMessage p;
+        MetOneMessage afterMetOneMessage;
         public event MetOneMessage AfterMetOneMessage
         {
             add
             {
                 lock (this)
                 {
-                    this.p += value;
+                    this.afterMetOneMessage += value;
                 }
             }
             remove
             {
                 lock (this)
                 {
-                    this.p -= value;
+                    this.afterMetOneMessage -= value;
                 }
             }
         }
@@ -72,9 +72,9 @@ namespace SydeNo.Messages
         /// </summary>
         protected void AfterMetMessage(MessageBase oneMessage)
         {
-            if (p == null) return;
+            if (afterMetOneMessage == null) return;
            
-            p(oneMessage);
+            afterMetOneMessage(oneMessage);
         }
 
         public MessageBase()
