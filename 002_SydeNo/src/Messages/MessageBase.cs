@@ -137,23 +137,23 @@ namespace SydeNo.Messages
                 case 1:
                     message = new Diretory(theSourcePath);
                     break;
-                case 2:
+                case MessageType.ID_URL_2:
                     message = new WebPage(theSourcePath, theLogicalPath);
                     break;
-                case 12:
+                case MessageType.ID_ZIP_12:
                     message = new Messages.Decompressors.ZIP(theSourcePath, theLogicalPath);
                     break;
-                case 148:
+                case MessageType.ID_MSG_148:
                     message = new RDO(theSourcePath, theLogicalPath);
                     break;
-                case 336:
+                case MessageType.ID_PST_336:
                 case 2724:
                     message = new PST(theSourcePath, theLogicalPath);
                     break;
-                case 900:
+                case MessageType.ID_NSF_900:
                     message = new Messages.Lotus.NSF(theSourcePath, theLogicalPath);
                     break;
-                case 9998:
+                case MessageType.ID_OutlookProfile_9998:
                     message = new Profile(theSourcePath, theLogicalPath);
                     break;
                 default:
