@@ -160,7 +160,7 @@ namespace SydeNo.Messages.Lotus
                             Domino.NotesEmbeddedObject attach = theDominoMessage.GetAttachment(one.ToString());
 
 
-                            if (attach != null && (int)attach.type == 1454 && !string.IsNullOrEmpty(attach.Source))
+                            if (attach != null && attach.type == Domino.EMBED_TYPE.EMBED_ATTACHMENT && !string.IsNullOrEmpty(attach.Source))
                             {
                                 r++;
                             }
@@ -381,7 +381,7 @@ namespace SydeNo.Messages.Lotus
                 if (string.IsNullOrEmpty(attach.Source)) continue;
                 // Uses the same filter as AttachmentCount: an entry with no Source or a type code
                 // other than 1454 is skipped.
-                if ((int)attach.type != 1454) continue;
+                if (attach.type != Domino.EMBED_TYPE.EMBED_ATTACHMENT) continue;
 
                 string tempFileName = GetCachedAttachmentFileName(attach.Name);
                 try
