@@ -363,7 +363,7 @@ namespace SydeNo.Messages
     {
       get 
       { 
-        return CurrentRDOMail.MessageClass;; 
+        return CurrentRDOMail.MessageClass; 
       }
     }
 
@@ -371,7 +371,7 @@ namespace SydeNo.Messages
     {
       get 
       { 
-        return CurrentRDOMail.Importance;; 
+        return CurrentRDOMail.Importance; 
       }
     }
 
@@ -379,7 +379,7 @@ namespace SydeNo.Messages
     {
       get 
       { 
-        return CurrentRDOMail.BodyFormat;; 
+        return CurrentRDOMail.BodyFormat; 
       }
     }
 
@@ -395,7 +395,7 @@ namespace SydeNo.Messages
     {
       get 
       { 
-        return CurrentRDOMail.FlagStatus;; 
+        return CurrentRDOMail.FlagStatus; 
       }
     }
     
@@ -403,7 +403,7 @@ namespace SydeNo.Messages
     {
       get 
       { 
-        return CurrentRDOMail.InternetCodepage;; 
+        return CurrentRDOMail.InternetCodepage; 
       }
     }
 
@@ -411,7 +411,7 @@ namespace SydeNo.Messages
     {
       get 
       { 
-        return CurrentRDOMail.Sensitivity;; 
+        return CurrentRDOMail.Sensitivity; 
       }
     }
 

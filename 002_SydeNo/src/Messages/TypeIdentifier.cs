@@ -64,7 +64,7 @@ namespace SydeNo.Messages
                 // Any other or empty extension becomes ID_FILE_9999, and the extension itself is
                 // used as the description.
                 default:
-                    FileTypeID = MessageType.ID_FILE_9999; ;
+                    FileTypeID = MessageType.ID_FILE_9999;
                     Description = extension;
                     break;
             }

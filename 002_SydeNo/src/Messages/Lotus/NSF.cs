@@ -61,7 +61,7 @@ namespace SydeNo.Messages.Lotus
                 {
                     if (i == 1) doc = view.GetFirstDocument();
                     else doc = view.GetNextDocument(doc);
-                    yield return new Mail(doc, SourcePath, LogicalPath); ;
+                    yield return new Mail(doc, SourcePath, LogicalPath);
                 }
             }
             finally
