@@ -471,20 +471,20 @@ namespace SydeNo.Messages
 
         try
         {
-            Stack<string> filterStack = new Stack<string>();
+            Stack<string> folderNames = new Stack<string>();
             for (RDOFolder TheFolder = (RDOFolder)CurrentRDOMail.Parent;
                 TheFolder.EntryID != CurrentRDOMail.Store.IPMRootFolder.EntryID;
                 TheFolder = TheFolder.Parent)
             {
-                filterStack.Push(TheFolder.Name);
+                folderNames.Push(TheFolder.Name);
             }
             folder = "";
-            while (filterStack.Count > 0)
+            while (folderNames.Count > 0)
             {
                 if (folder.Length != 0)
-                    folder += @"\" + filterStack.Pop();
+                    folder += @"\" + folderNames.Pop();
                 else
-                    folder = filterStack.Pop();
+                    folder = folderNames.Pop();
             }
 
         }
