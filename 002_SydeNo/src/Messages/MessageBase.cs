@@ -248,7 +248,6 @@ namespace SydeNo.Messages
 
         public virtual void Init()
         {
-            SourcePath = SourcePath;
             // The type is detected again from SourcePath, so Init overwrites what Create set.
             var fileFormat = new TypeIdentifier(SourcePath);
             DocumentType = fileFormat.Description;

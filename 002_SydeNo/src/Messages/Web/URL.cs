@@ -356,7 +356,7 @@ namespace SydeNo.Messages.Web
                 transformed += (transformed == "" ? "" : "+") + Uri.EscapeDataString(thestr);
             }
 
-            return ((theGoogleBase + @"search?q=" + transformed) + "&hl=") + language;
+            return theGoogleBase + @"search?q=" + transformed + "&hl=" + language;
         }
     }
 
