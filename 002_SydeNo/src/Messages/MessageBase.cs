@@ -17,7 +17,7 @@ namespace SydeNo.Messages
     public class MessageBase : IEnumerable<MessageBase>
     {
         public delegate void FoundError(string theErrorMessage);
-        FoundError o;
+        FoundError afterFoundError;
         public event FoundError AfterFoundError
         {
             add
@@ -26,7 +26,7 @@ namespace SydeNo.Messages
                 // threads does not lose any of them; the same holds for AfterMetOneMessage.
                 lock (this)
                 {
-                    o += value;
+                    afterFoundError += value;
                 }
             }
 
@@ -34,7 +34,7 @@ namespace SydeNo.Messages
             {
                 lock (this)
                 {
-                    o -= value;
+                    afterFoundError -= value;
                 }
             }
         }
@@ -42,27 +42,27 @@ namespace SydeNo.Messages
         protected void AfterFoundOneError(string theErrorMessage)
         {
             // Raising the event with no subscribers does nothing.
-            if (o == null) return;
-            o(theErrorMessage);
+            if (afterFoundError == null) return;
+            afterFoundError(theErrorMessage);
 
         }
 
         public delegate void MetOneMessage(MessageBase oneMessage);
-        MetOneMessage p;
+        MetOneMessage afterMetOneMessage;
         public event MetOneMessage AfterMetOneMessage
         {
             add
             {
                 lock (this)
                 {
-                    this.p += value;
+                    this.afterMetOneMessage += value;
                 }
             }
             remove
             {
                 lock (this)
                 {
-                    this.p -= value;
+                    this.afterMetOneMessage -= value;
                 }
             }
         }
@@ -72,9 +72,9 @@ namespace SydeNo.Messages
         /// </summary>
         protected void AfterMetMessage(MessageBase oneMessage)
         {
-            if (p == null) return;
+            if (afterMetOneMessage == null) return;
            
-            p(oneMessage);
+            afterMetOneMessage(oneMessage);
         }
 
         public MessageBase()
@@ -137,23 +137,23 @@ namespace SydeNo.Messages
                 case 1:
                     message = new Diretory(theSourcePath);
                     break;
-                case 2:
+                case MessageType.ID_URL_2:
                     message = new WebPage(theSourcePath, theLogicalPath);
                     break;
-                case 12:
+                case MessageType.ID_ZIP_12:
                     message = new Messages.Decompressors.ZIP(theSourcePath, theLogicalPath);
                     break;
-                case 148:
+                case MessageType.ID_MSG_148:
                     message = new RDO(theSourcePath, theLogicalPath);
                     break;
-                case 336:
+                case MessageType.ID_PST_336:
                 case 2724:
                     message = new PST(theSourcePath, theLogicalPath);
                     break;
-                case 900:
+                case MessageType.ID_NSF_900:
                     message = new Messages.Lotus.NSF(theSourcePath, theLogicalPath);
                     break;
-                case 9998:
+                case MessageType.ID_OutlookProfile_9998:
                     message = new Profile(theSourcePath, theLogicalPath);
                     break;
                 default:
@@ -248,7 +248,6 @@ namespace SydeNo.Messages
 
         public virtual void Init()
         {
-            SourcePath = SourcePath;
             // The type is detected again from SourcePath, so Init overwrites what Create set.
             var fileFormat = new TypeIdentifier(SourcePath);
             DocumentType = fileFormat.Description;

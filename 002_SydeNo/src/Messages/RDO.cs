@@ -363,7 +363,7 @@ namespace SydeNo.Messages
     {
       get 
       { 
-        return CurrentRDOMail.MessageClass;; 
+        return CurrentRDOMail.MessageClass; 
       }
     }
 
@@ -371,7 +371,7 @@ namespace SydeNo.Messages
     {
       get 
       { 
-        return CurrentRDOMail.Importance;; 
+        return CurrentRDOMail.Importance; 
       }
     }
 
@@ -379,7 +379,7 @@ namespace SydeNo.Messages
     {
       get 
       { 
-        return CurrentRDOMail.BodyFormat;; 
+        return CurrentRDOMail.BodyFormat; 
       }
     }
 
@@ -395,7 +395,7 @@ namespace SydeNo.Messages
     {
       get 
       { 
-        return CurrentRDOMail.FlagStatus;; 
+        return CurrentRDOMail.FlagStatus; 
       }
     }
     
@@ -403,7 +403,7 @@ namespace SydeNo.Messages
     {
       get 
       { 
-        return CurrentRDOMail.InternetCodepage;; 
+        return CurrentRDOMail.InternetCodepage; 
       }
     }
 
@@ -411,7 +411,7 @@ namespace SydeNo.Messages
     {
       get 
       { 
-        return CurrentRDOMail.Sensitivity;; 
+        return CurrentRDOMail.Sensitivity; 
       }
     }
 
@@ -471,20 +471,20 @@ namespace SydeNo.Messages
 
         try
         {
-            Stack<string> filterStack = new Stack<string>();
+            Stack<string> folderNames = new Stack<string>();
             for (RDOFolder TheFolder = (RDOFolder)CurrentRDOMail.Parent;
                 TheFolder.EntryID != CurrentRDOMail.Store.IPMRootFolder.EntryID;
                 TheFolder = TheFolder.Parent)
             {
-                filterStack.Push(TheFolder.Name);
+                folderNames.Push(TheFolder.Name);
             }
             folder = "";
-            while (filterStack.Count > 0)
+            while (folderNames.Count > 0)
             {
                 if (folder.Length != 0)
-                    folder += @"\" + filterStack.Pop();
+                    folder += @"\" + folderNames.Pop();
                 else
-                    folder = filterStack.Pop();
+                    folder = folderNames.Pop();
             }
 
         }
