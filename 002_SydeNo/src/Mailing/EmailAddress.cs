@@ -31,10 +31,10 @@ namespace SydeNo.Mailing
         {
             if (!IsValid(Address)) 
                 return ;
-            Group aaa = new Group();
-            aaa.Name = theGroup ;
-            aaa.ID = SydeNo.Database.EMailGroup.GetIDBy(aaa.Name);
-            this.CurrentGroup = aaa;
+            Group group = new Group();
+            group.Name = theGroup ;
+            group.ID = SydeNo.Database.EMailGroup.GetIDBy(group.Name);
+            this.CurrentGroup = group;
             this.Save();
         }
 
@@ -62,9 +62,9 @@ namespace SydeNo.Mailing
                 text = SpamSpan(text);
                 if (text.IndexOf("@") < 0) return result;
 
-                string[] aaa = SplitByEmailDellimitor(text);
+                string[] tokens = SplitByEmailDellimitor(text);
 
-                foreach (string one in aaa)
+                foreach (string one in tokens)
                 {
                     string aOne = one.Trim();
 
@@ -162,11 +162,11 @@ namespace SydeNo.Mailing
             Match possible = reg.Match(theEmailAddress);
             if (!possible.Success) return false;
 
-            System.Net.Mail.MailMessage aaa = new System.Net.Mail.MailMessage();
+            System.Net.Mail.MailMessage mail = new System.Net.Mail.MailMessage();
 
             try
             {
-                aaa.Bcc.Add(theEmailAddress);
+                mail.Bcc.Add(theEmailAddress);
             }
             catch
             {

@@ -181,8 +181,8 @@ namespace SydeNo.Mailing
 
         public static void Exlcude(string target,string blacklist)
         {
-            List<string> aaaList = ExportToList(blacklist);
-            foreach (string one in aaaList)
+            List<string> excludedList = ExportToList(blacklist);
+            foreach (string one in excludedList)
             {
                 SydeNo.Mailing.Group.Remove(one, target);
             }
@@ -190,12 +190,12 @@ namespace SydeNo.Mailing
 
         public static void Merge(string  target,string source)
         {
-            List<string> aaaList = ExportToList(target);
-            List<string> bbbList = ExportToList(source);
+            List<string> targetList = ExportToList(target);
+            List<string> sourceList = ExportToList(source);
 
-            foreach (string one in bbbList)
+            foreach (string one in sourceList)
             {
-                if (aaaList.Contains(one)) continue;
+                if (targetList.Contains(one)) continue;
                 Group.CopyInto(one, target);
             }
         }
