@@ -73,8 +73,8 @@ namespace SydeNo.Outlook
                 }
                 else
                 {
-                    string folderPath = folderName + "(" + folder.Items.Count.ToString() + ")";
-                    TreeNode FolderNode = new TreeNode(folderPath);
+                    string folderLabel = folderName + "(" + folder.Items.Count.ToString() + ")";
+                    TreeNode FolderNode = new TreeNode(folderLabel);
                     FolderNode.Tag = (string)parentNode.Tag + "/" + folderName;
                     parentNode.Nodes.Add(FolderNode);
                     Iterating(folder, FolderNode);
@@ -117,13 +117,13 @@ namespace SydeNo.Outlook
                     MaxLevel = 2;
                 }
                 string source = one.SourcePath;
-                string formatPath = one.Name;
+                string nodeLabel = one.Name;
 
                 // A name containing Top of Personal Folders is shown as Root.
-                if (formatPath.IndexOf(@"Top of ") >= 0)
-                    formatPath = formatPath.Replace("Top of Personal Folders", "Root");
+                if (nodeLabel.IndexOf(@"Top of ") >= 0)
+                    nodeLabel = nodeLabel.Replace("Top of Personal Folders", "Root");
                 
-                TreeNode curNode = new TreeNode(formatPath);
+                TreeNode curNode = new TreeNode(nodeLabel);
                 // Unlike the folder tree, this node's Tag holds the item object itself.
                 curNode.Tag = one;
 
