@@ -116,7 +116,6 @@ namespace SydeNo.Outlook
                 {
                     MaxLevel = 2;
                 }
-                string source = one.SourcePath;
                 string nodeLabel = one.Name;
 
                 // A name containing Top of Personal Folders is shown as Root.

@@ -120,7 +120,7 @@ values
             try
             {
                 OleDbCommand Command = new OleDbCommand(SQL, Connection.CurrentInstance);
-                // Forty placeholders would be too many to match by eye; the Add calls here follow
+                // Twenty placeholders would be too many to match by eye; the Add calls here follow
                 // the column list one to one, and that order has to be kept.
                 Command.Parameters.Add("@MESSAGEID", OleDbType.BigInt).Value = item.ID;
                 Command.Parameters.Add("@ENTRYID", OleDbType.VarWChar).Value = item.EntryID;

@@ -26,7 +26,7 @@ namespace SydeNo.Messages.Web
 
                 byte[] postData = System.Text.Encoding.ASCII.GetBytes(oneLogin.PostString);
 
-                byte[] responseArray = this.UploadData(oneLogin.URL, "POST", postData);
+                this.UploadData(oneLogin.URL, "POST", postData);
                 oneLogin.AlreadyLogin = true;         
             }
             catch (Exception ex)

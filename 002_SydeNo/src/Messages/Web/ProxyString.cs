@@ -33,7 +33,7 @@ namespace SydeNo.Messages.Web
                     client.Proxy = new WebProxy(wp.Host, wp.Port);
                 }
                 DateTime startTime = DateTime.Now ;
-                string s1 = client.DownloadString(TestSite);
+                client.DownloadString(TestSite);
                 TimeSpan  timing = DateTime.Now.Subtract(startTime);
                 // Returns only the Seconds component of the elapsed time, so 2.7 s gives 2. Any
                 // failure returns -1.
