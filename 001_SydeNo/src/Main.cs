@@ -85,8 +85,7 @@ namespace SydeNo
         {
             // A drop list that is null or empty (Mono reports one for plain text) counts as no files.
             StringCollection files = System.Windows.Forms.Clipboard.ContainsFileDropList() ? System.Windows.Forms.Clipboard.GetFileDropList() : null;
-            bool s = files != null && files.Count > 0;
-            if (s)
+            if (files != null && files.Count > 0)
             {
                 foreach (String name in files)
                 {
@@ -95,17 +94,14 @@ namespace SydeNo
             }
             else
             {
-                bool ris = System.Windows.Forms.Clipboard.ContainsText();
-                if (ris)
+                if (System.Windows.Forms.Clipboard.ContainsText())
                 {
                     String text = System.Windows.Forms.Clipboard.GetText();
 
                     //Test and install Lite license key
                     InstallLicense(text);
 
-                    bool le = SydeNo.Messages.FileBase.IsValidFileOrDirecty(text);
-                   
-                     if (le)
+                    if (SydeNo.Messages.FileBase.IsValidFileOrDirecty(text))
                      {
                         AddSource(text);
                      }
@@ -324,10 +320,8 @@ namespace SydeNo
             // loop skips.
             openFileDialog.FileName = "";
             openFileDialog.ShowDialog();
-            String file;
-            foreach (String file_loopVariable in openFileDialog.FileNames)
+            foreach (String file in openFileDialog.FileNames)
             {
-                file = file_loopVariable;
                 if (file == "")
                     continue;
                 else
@@ -343,8 +337,7 @@ namespace SydeNo
         {
             // FileDrop data is an array of path strings. Each path is queued, and a run is
             // attempted for each one.
-            Object dropObject = e.Data.GetData(DataFormats.FileDrop, true);
-            Object[] fileList = (Object[])dropObject;
+            Object[] fileList = (Object[])e.Data.GetData(DataFormats.FileDrop, true);
             foreach (Object file in fileList)
             {
                 AddSource(file.ToString());
@@ -513,9 +506,8 @@ namespace SydeNo
         }
         private void Main_KeyPress(object sender, KeyPressEventArgs e)
         {
-            char ch = e.KeyChar;
             // KeyPreview is on, so Ctrl+V (character 22) anywhere on the form pastes.
-            if (ch == 22) this.AddSourceFromClipboard();
+            if (e.KeyChar == 22) this.AddSourceFromClipboard();
         }
         private void minimizeToolStripMenuItem_Click(object sender, EventArgs e)
         {
