@@ -53,15 +53,15 @@ namespace SydeNo
 
                     if (IsOpenPST(args))
                     {
-                        StringBuilder shortPath = new StringBuilder(255);
+                        StringBuilder longPath = new StringBuilder(255);
                         // Expands the path in args[0] into a buffer of 255 characters. The result is
                         // used from here on; a path that does not exist or does not fit leaves the
                         // buffer empty, and then the argument is used as given.
-                        if (GetLongPathName(args[0], shortPath, shortPath.Capacity) == 0 || shortPath.Length == 0)
-                            shortPath.Append(args[0]);
-                        MessageExplorer.DefaultFolder = shortPath.ToString();
+                        if (GetLongPathName(args[0], longPath, longPath.Capacity) == 0 || longPath.Length == 0)
+                            longPath.Append(args[0]);
+                        MessageExplorer.DefaultFolder = longPath.ToString();
                         MessageExplorer messageExplorer = new MessageExplorer();
-                        messageExplorer.Display(shortPath.ToString());
+                        messageExplorer.Display(longPath.ToString());
                         messageExplorer.Show();
                         Application.Run(messageExplorer);
                         return 0;
@@ -69,10 +69,10 @@ namespace SydeNo
 
                     if (IsArchive(args))
                     {
-                        StringBuilder shortPath = new StringBuilder(255);
-                        if (GetLongPathName(args[0], shortPath, shortPath.Capacity) == 0 || shortPath.Length == 0)
-                            shortPath.Append(args[0]);
-                        Queue.Instance.EnQueueProfile(shortPath.ToString());
+                        StringBuilder longPath = new StringBuilder(255);
+                        if (GetLongPathName(args[0], longPath, longPath.Capacity) == 0 || longPath.Length == 0)
+                            longPath.Append(args[0]);
+                        Queue.Instance.EnQueueProfile(longPath.ToString());
                         Main main = new Main();
                         main.Init();
                         // Main's stop handler closes the PST; this one is attached after it.
